@@ -2,32 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-[Serializable]
-public class maincameracontrol : MonoBehaviour 
+public partial class maincameracontrol : MonoBehaviour 
 {
-    public Image[] centreholder;
-    public Int32 canrerack;
-    public Button rerackbutton;
-    public Color[] cambackcolours;
-    public Int32 usingvr;
-    public Int32[] fireworksareon;
-    public ParticleSystem[] newfireworks;
-    public Int32 theone;
-    public Int32[] ballspotted;
-    public Int32[] legalballstopot;
-    public Rigidbody[] allballs;
-    public Int32 gametype;
-    public Int32 totalnumberofballs;
-    public Int32 nowinfocus;
-    public Int32 cueballscratched;
-    public Single maxxdisttodrop;
-    public Single maxzdisttodrop;
-    public Single safedisttodrop;
-    public Int32 shotisbreak;
-    public Single breaklinedist;
-    public Single breakcircledist;
-    public Int32 gameiswon;
-    public Int32 iscpushot;
 
     /// <summary>
     /// Places the cue ball, which is always index 0, at random for the computer player. It is made
