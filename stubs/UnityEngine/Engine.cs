@@ -108,7 +108,8 @@ namespace UnityEngine
             {
                 string text = $"{b.GetType().Name}.{m.Name}: {e.InnerException.GetType().Name}: {e.InnerException.Message}";
                 errors.Add(text);
-                Console.Error.WriteLine("Exception in " + text + "\n" + e.InnerException.StackTrace);
+                string at = e.InnerException.StackTrace?.Split('\n')[0].Trim();
+                Console.Error.WriteLine("Exception in " + text + " " + at);
             }
         }
 

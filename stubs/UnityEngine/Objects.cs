@@ -29,6 +29,10 @@ namespace UnityEngine
             return original is Component ? (T)(Object)copy.GetComponent(original.GetType()) : (T)(Object)copy;
         }
 
+        // The active components of a type in the scene.
+        public static T[] FindObjectsOfType<T>() where T : Component =>
+            Engine.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !c.destroyed).ToArray();
+
         public static void Destroy(Object obj, float seconds = 0) => Engine.ScheduleDestroy(obj, seconds);
         public static void DontDestroyOnLoad(Object obj)
         {

@@ -74,6 +74,13 @@ namespace UnityEngine
     // Axis-aligned: the transform's rotation is not applied.
     public class BoxCollider : Collider
     {
+        // Whether p lies on this box's top face.
+        internal bool Carries(Vector3 p)
+        {
+            Vector3 c = transform.position + Vector3.Scale(center, transform.lossyScale), h = Half;
+            return Math.Abs(p.x - c.x) <= h.x && Math.Abs(p.z - c.z) <= h.z && Math.Abs(p.y - (c.y + h.y)) < 0.02f;
+        }
+
         public Vector3 size { get; set; } = Vector3.one;
         public Vector3 center { get; set; }
         internal Vector3 Half { get { Vector3 h = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)); } }
@@ -201,6 +208,7 @@ namespace UnityEngine
             float h = dt / steps;
             var solid = all.Where(c => !c.isTrigger && (c.body == null || c.body.detectCollisions)).ToList();
             var spheres = solid.OfType<SphereCollider>().Where(s => s.body != null && s.body.Dynamic).ToList();
+            var others = solid.Where(c => !spheres.Contains(c)).ToList();
             for (int step = 0; step < steps; step++)
             {
                 foreach (Rigidbody b in bodies)
@@ -213,14 +221,24 @@ namespace UnityEngine
                     if (!b.freezeRotation && w.sqrMagnitude > 1e-8f)
                         b.transform.rotation = Quaternion.AngleAxis(w.magnitude * h * Mathf.Rad2Deg, w) * b.transform.rotation;
                 }
+                // Pairs close enough to touch, then a few rounds of impulses over them.
+                var pairs = new List<(SphereCollider, Collider)>();
+                for (int i = 0; i < spheres.Count; i++)
+                {
+                    SphereCollider s = spheres[i];
+                    Vector3 c = s.Centre;
+                    float reach = s.WorldRadius + Slop;
+                    for (int j = i + 1; j < spheres.Count; j++)
+                    {
+                        float both = reach + spheres[j].WorldRadius;
+                        if ((spheres[j].Centre - c).sqrMagnitude < both * both) pairs.Add((s, spheres[j]));
+                    }
+                    foreach (Collider o in others)
+                        if (o.Closest(c).distance < reach) pairs.Add((s, o));
+                }
                 var now = new HashSet<(Collider, Collider)>();
                 for (int pass = 0; pass < 4; pass++)
-                    foreach (SphereCollider s in spheres)
-                        foreach (Collider other in solid)
-                        {
-                            if (other == s || (other is SphereCollider && other.body != null && other.body.Dynamic && spheres.IndexOf((SphereCollider)other) < spheres.IndexOf(s))) continue;
-                            Contact(s, other, h, pass == 0, now, messages);
-                        }
+                    foreach (var (s, o) in pairs) Contact(s, o, h, pass == 0, now, messages, others);
                 touching = now;
             }
             foreach (Rigidbody b in bodies)
@@ -235,13 +253,16 @@ namespace UnityEngine
 
         static bool Supported(Rigidbody b) => touching.Any(p => (p.Item1.body == b || p.Item2.body == b));
 
-        static void Contact(SphereCollider s, Collider other, float h, bool first, HashSet<(Collider, Collider)> now, List<(GameObject, string, object)> messages)
+        static void Contact(SphereCollider s, Collider other, float h, bool first, HashSet<(Collider, Collider)> now, List<(GameObject, string, object)> messages, List<Collider> solid)
         {
             Rigidbody a = s.body, b = other.body != null && other.body.Dynamic ? other.body : null;
             float r = s.WorldRadius;
             var (point, outward, dist) = other.Closest(s.Centre);
             float gap = dist - r;
             if (gap > Slop) return;
+            // The edge where two blocks of a floor meet is not felt by a ball rolling across it.
+            Vector3 under = s.Centre - new Vector3(0, r, 0);
+            if (other is BoxCollider && outward.y > 0.05f && outward.y < 0.999f && solid.Any(o => o != other && o is BoxCollider box && box.Carries(under))) return;
             Vector3 n = outward; // from the other shape toward the sphere
             if (first)
             {
