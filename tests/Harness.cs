@@ -35,9 +35,9 @@ static class Harness
         return GameObject.Find("Main Camera B").GetComponent<maincameracontrol>();
     }
 
-    public static menucreencamscript Menu(Action savedBefore = null)
+    public static menucreencamscript Menu(Action savedBefore = null, bool keepPrefs = false)
     {
-        Boot(savedBefore);
+        Boot(savedBefore, keepPrefs);
         Engine.Run(1);
         SceneManager.LoadScene(1);
         Engine.Run(2);
