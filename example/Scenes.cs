@@ -102,26 +102,27 @@ public static class Scenes
         m.startbutton = play;
     }
 
-    // The table: slate 20 x 10 (x -10..10, z -5..5) with its top at y 0, cushions with gaps at
-    // six pockets, a hole in the slate at each pocket and a pocket tray (layer 13) under it.
+    // The table: slate 20 x 10 (x -10..10, z -5..5) with its top at y 0.8, so that a ball rests
+    // at the height the balls are racked at (1); cushions with gaps at six pockets, a hole in the
+    // slate at each pocket and a pocket tray (layer 13) under it.
     static void Table(maincameracontrol c)
     {
         Transform t = Make("Table").transform;
         const float slate = 0.6f, ball = 0.95f, cushion = 0.75f;
-        BoxCollider S(string n, float x0, float z0, float x1, float z1) => Block(n, 12, new Vector3(x0, -0.5f, z0), new Vector3(x1, 0, z1), 0, slate, t);
+        BoxCollider S(string n, float x0, float z0, float x1, float z1) => Block(n, 12, new Vector3(x0, 0.3f, z0), new Vector3(x1, 0.8f, z1), 0, slate, t);
         var bed = S("Slate", -9.3f, -4.6f, 9.3f, 4.6f);
         S("Slate Left", -10.5f, -4.3f, -9.3f, 4.3f); S("Slate Right", 9.3f, -4.3f, 10.5f, 4.3f);
         S("Slate Top Left", -9.3f, 4.6f, -0.5f, 5.5f); S("Slate Top Right", 0.5f, 4.6f, 9.3f, 5.5f);
         S("Slate Bottom Left", -9.3f, -5.5f, -0.5f, -4.6f); S("Slate Bottom Right", 0.5f, -5.5f, 9.3f, -4.6f);
-        BoxCollider K(string n, float x0, float z0, float x1, float z1) => Block(n, 11, new Vector3(x0, 0, z0), new Vector3(x1, 0.4f, z1), cushion, 0, t);
+        BoxCollider K(string n, float x0, float z0, float x1, float z1) => Block(n, 11, new Vector3(x0, 0.8f, z0), new Vector3(x1, 1.2f, z1), cushion, 0, t);
         var cushions = new[] {
             K("Cushion Top Left", -9.2f, 5, -0.55f, 5.5f), K("Cushion Top Right", 0.55f, 5, 9.2f, 5.5f),
             K("Cushion Bottom Left", -9.2f, -5.5f, -0.55f, -5), K("Cushion Bottom Right", 0.55f, -5.5f, 9.2f, -5),
             K("Cushion Left", -10.5f, -4.2f, -10, 4.2f), K("Cushion Right", 10, -4.2f, 10.5f, 4.2f) };
-        Block("Rail Left", 15, new Vector3(-11, -1, -6), new Vector3(-10.5f, 0.6f, 6), 0.3f, 0, t);
-        Block("Rail Right", 15, new Vector3(10.5f, -1, -6), new Vector3(11, 0.6f, 6), 0.3f, 0, t);
-        Block("Rail Top", 15, new Vector3(-11, -1, 5.5f), new Vector3(11, 0.6f, 6), 0.3f, 0, t);
-        Block("Rail Bottom", 15, new Vector3(-11, -1, -6), new Vector3(11, 0.6f, -5.5f), 0.3f, 0, t);
+        Block("Rail Left", 15, new Vector3(-11, -0.2f, -6), new Vector3(-10.5f, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Right", 15, new Vector3(10.5f, -0.2f, -6), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Top", 15, new Vector3(-11, -0.2f, 5.5f), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Bottom", 15, new Vector3(-11, -0.2f, -6), new Vector3(11, 1.4f, -5.5f), 0.3f, 0, t);
         // Pockets in order round the table; targets 3-5 and 12-14 are the middle pockets.
         var pockets = new[] { new Vector3(-10, 0, 5), new Vector3(0, 0, 5), new Vector3(10, 0, 5), new Vector3(10, 0, -5), new Vector3(0, 0, -5), new Vector3(-10, 0, -5) };
         c.pockettargets = new Transform[18];
@@ -131,14 +132,14 @@ public static class Scenes
             Vector3 q = pockets[p];
             bool middle = q.x == 0;
             float sx = q.x < 0 ? -1 : 1, sz = q.z < 0 ? -1 : 1;
-            Vector3 min = middle ? new Vector3(-0.5f, -1, sz > 0 ? 4.6f : -5.5f) : new Vector3(sx > 0 ? 9.3f : -10.5f, -1, sz > 0 ? 4.3f : -5.5f);
+            Vector3 min = middle ? new Vector3(-0.5f, -0.2f, sz > 0 ? 4.6f : -5.5f) : new Vector3(sx > 0 ? 9.3f : -10.5f, -0.2f, sz > 0 ? 4.3f : -5.5f);
             Block("Pocket " + p, 13, min, min + (middle ? new Vector3(1, 0.4f, 0.9f) : new Vector3(1.2f, 0.4f, 1.2f)), 0, slate, t);
-            Vector3 mouth = middle ? new Vector3(0, 0.2f, sz * 4.75f) : new Vector3(sx * 9.6f, 0.2f, sz * 4.6f);
+            Vector3 mouth = middle ? new Vector3(0, 1, sz * 4.75f) : new Vector3(sx * 9.6f, 1, sz * 4.6f);
             Vector3[] aim = middle
                 ? new[] { mouth, mouth + new Vector3(-0.2f, 0, 0), mouth + new Vector3(0.2f, 0, 0) }
                 : new[] { mouth, mouth + new Vector3(sx * 0.15f, 0, -sz * 0.15f), mouth + new Vector3(-sx * 0.15f, 0, sz * 0.15f) };
             for (int k = 0; k < 3; k++) c.pockettargets[p * 3 + k] = Make("Pocket Target " + (p * 3 + k), t, aim[k].x, aim[k].y, aim[k].z).transform;
-            c.newfireworks[p] = Add<ParticleSystem>(Make("Fireworks " + p, t, q.x, 0.3f, q.z));
+            c.newfireworks[p] = Add<ParticleSystem>(Make("Fireworks " + p, t, q.x, 1.1f, q.z));
         }
         c.fireworksareon = new int[6];
         c.rendcushions = Many(6, i => Rend(cushions[i].gameObject, "Cushion"));
@@ -152,11 +153,11 @@ public static class Scenes
         c.tableshadow = Rend(Make("Table Shadow", t), "Shadow");
         c.tableshadowpool = new Material("Shadow Pool");
         c.tableshadowsnooker = new Material("Shadow Snooker");
-        c.spot1 = Make("Spot 1", t, -5, 0.01f, 0); Rend(c.spot1, "Spot");
-        c.spot2 = Make("Spot 2", t, 5, 0.01f, 0); Rend(c.spot2, "Spot");
+        c.spot1 = Make("Spot 1", t, -5, 0.81f, 0); Rend(c.spot1, "Spot");
+        c.spot2 = Make("Spot 2", t, 5, 0.81f, 0); Rend(c.spot2, "Spot");
         GameObject Triangle(string n)
         {
-            GameObject g = Make(n, t, 6.7f, 0.2f, 0);
+            GameObject g = Make(n, t, 6.7f, 1, 0);
             Add<trianglescript>(g);
             Rend(g, "Triangle");
             var box = Add<BoxCollider>(g);
@@ -235,17 +236,17 @@ public static class Scenes
     static void Game()
     {
         Add<EventSystem>(Make("EventSystem"));
-        GameObject statictarget = Make("Static Target", null, 5, 0.2f, 0);
-        GameObject cpushottarget = Make("CPU Shot Target", null, 5, 0.2f, 0);
+        GameObject statictarget = Make("Static Target", null, 5, 1, 0);
+        GameObject cpushottarget = Make("CPU Shot Target", null, 5, 1, 0);
 
         // The aiming rig follows the cue ball; the swivels turn about y and the camera zooms
         // along its local z.
-        Transform spot = Make("Cue Ball Spot", null, -5.1f, 0.2f, 0).transform;
-        GameObject follower = Make("Ball Follower", null, -5.1f, 0.2f, 0);
+        Transform spot = Make("Cue Ball Spot", null, -5.1f, 1, 0).transform;
+        GameObject follower = Make("Ball Follower", null, -5.1f, 1, 0);
         var follow = Add<ballfollower>(follower);
         follow.movepercent = 0.2f;
         follow.targetf = spot;
-        GameObject slower = Make("Ball Follower Slower", null, -5.1f, 0.2f, 0);
+        GameObject slower = Make("Ball Follower Slower", null, -5.1f, 1, 0);
         var followslower = Add<ballfollowerslower>(slower);
         followslower.movepercent = 0.05f;
         followslower.targetfs = spot;

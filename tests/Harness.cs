@@ -31,7 +31,7 @@ static class Harness
         Engine.Run(1);
         Vars.platform = platform;
         SceneManager.LoadScene(2);
-        Engine.Run(1);
+        Engine.Run(2);
         return GameObject.Find("Main Camera B").GetComponent<maincameracontrol>();
     }
 
@@ -55,4 +55,26 @@ static class Harness
     }
 
     public static string Show() => Program.Show();
+}
+
+static class Table
+{
+    // Runs the frame until the turn reaches the given stage.
+    public static void ToStage(this maincameracontrol c, int stage, int frames = 600) =>
+        Assert.True(Harness.RunUntil(() => c.gamestage == stage, frames), $"stage {c.gamestage}, not {stage}");
+
+    public static void Put(this maincameracontrol c, int ball, float x, float z)
+    {
+        Rigidbody b = c.allballs[ball];
+        b.transform.position = new Vector3(x, 1, z);
+        b.velocity = Vector3.zero;
+        b.angularVelocity = Vector3.zero;
+    }
+
+    // Moves every ball but the given ones out of the way, along the far end of the table.
+    public static void Clear(this maincameracontrol c, params int[] keep)
+    {
+        for (int i = 1, slot = 0; i < c.totalnumberofballs; i++)
+            if (System.Array.IndexOf(keep, i) < 0) c.Put(i, 8.5f - slot / 5 * 0.6f, -3 + slot++ % 5 * 1.5f);
+    }
 }
