@@ -71,10 +71,10 @@ static class Table
         b.angularVelocity = Vector3.zero;
     }
 
-    // Moves every ball but the given ones out of the way, along the far end of the table.
+    // Moves every ball but the given ones out of the way, in a row along the top cushion.
     public static void Clear(this maincameracontrol c, params int[] keep)
     {
         for (int i = 1, slot = 0; i < c.totalnumberofballs; i++)
-            if (System.Array.IndexOf(keep, i) < 0) c.Put(i, 8.5f - slot / 5 * 0.6f, -3 + slot++ % 5 * 1.5f);
+            if (System.Array.IndexOf(keep, i) < 0) c.Put(i, 1.5f + slot % 12 * 0.6f, 3.6f - slot++ / 12 * 0.6f);
     }
 }
