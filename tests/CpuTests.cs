@@ -143,12 +143,4 @@ public class CpuTests
         Assert.Equal(1, Harness.Vars.cpubestbreaks[9]);
         Assert.Equal("Local Rank : #10\nHighest Break :1", c.p2infotext[0].text);
     }
-
-    class Near : System.Collections.Generic.IEqualityComparer<Vector3>
-    {
-        readonly float within;
-        public Near(float within) { this.within = within; }
-        public bool Equals(Vector3 a, Vector3 b) => Vector3.Distance(a, b) <= within;
-        public int GetHashCode(Vector3 v) => 0;
-    }
 }

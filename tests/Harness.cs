@@ -78,3 +78,12 @@ static class Table
             if (System.Array.IndexOf(keep, i) < 0) c.Put(i, 1.5f + slot % 12 * 0.6f, 3.6f - slot++ / 12 * 0.6f);
     }
 }
+
+// Vectors within a distance of each other count as equal.
+class Near : System.Collections.Generic.IEqualityComparer<Vector3>
+{
+    readonly float within;
+    public Near(float within) { this.within = within; }
+    public bool Equals(Vector3 a, Vector3 b) => Vector3.Distance(a, b) <= within;
+    public int GetHashCode(Vector3 v) => 0;
+}
