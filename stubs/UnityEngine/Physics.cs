@@ -157,7 +157,7 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (Collider c in Colliders().Where(c => !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0 && accept(c)))
             {
-                if (c.Closest(origin).distance < radius) continue;
+                if (c.Closest(origin).distance < radius + 1e-3f) continue;
                 float? t = c is SphereCollider s ? CastSphere(origin, radius, direction, s) : March(origin, radius, direction, c, maxDistance);
                 if (t is float d && d <= maxDistance && d < best)
                 {
