@@ -53,7 +53,7 @@ public static class Program
             case "send": Object(w[1]).SendMessage(w[2], w.Count > 3 ? Value(w[3]) : null); return "";
             case "set":
             case "get":
-                Component c = Object(w[1]).GetComponents(typeof(Component)).FirstOrDefault(x => x.GetType().Name == w[2])
+                Component c = Object(w[1]).GetComponents(typeof(Component)).FirstOrDefault(x => Is(x.GetType(), w[2]))
                     ?? throw new Exception($"{w[1]} has no {w[2]}");
                 const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
                 FieldInfo f = c.GetType().GetField(w[3], all);
@@ -85,6 +85,8 @@ public static class Program
             default: throw new Exception("unknown command " + w[0]);
         }
     }
+
+    static bool Is(Type t, string name) => t != null && (t.Name == name || Is(t.BaseType, name));
 
     static GameObject Object(string name) => GameObject.Find(name) ?? throw new Exception("no active object " + name);
 
