@@ -130,7 +130,6 @@ namespace UnityEngine
             }
         }
         public Transform root => parent == null ? this : parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform Find(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
 
