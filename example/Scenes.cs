@@ -104,7 +104,7 @@ public static class Scenes
 
     // The table: slate 20 x 10 (x -10..10, z -5..5) with its top at y 0.8, so that a ball rests
     // at the height the balls are racked at (1); cushions with gaps at six pockets, a hole in the
-    // slate at each pocket and a pocket tray (layer 13) under it.
+    // slate at each pocket, and under the slate the tray (layer 13) that potted balls fall onto.
     static void Table(maincameracontrol c)
     {
         Transform t = Make("Table").transform;
@@ -119,10 +119,11 @@ public static class Scenes
             K("Cushion Top Left", -9.2f, 5, -0.55f, 5.5f), K("Cushion Top Right", 0.55f, 5, 9.2f, 5.5f),
             K("Cushion Bottom Left", -9.2f, -5.5f, -0.55f, -5), K("Cushion Bottom Right", 0.55f, -5.5f, 9.2f, -5),
             K("Cushion Left", -10.5f, -4.2f, -10, 4.2f), K("Cushion Right", 10, -4.2f, 10.5f, 4.2f) };
-        Block("Rail Left", 15, new Vector3(-11, -0.2f, -6), new Vector3(-10.5f, 1.4f, 6), 0.3f, 0, t);
-        Block("Rail Right", 15, new Vector3(10.5f, -0.2f, -6), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
-        Block("Rail Top", 15, new Vector3(-11, -0.2f, 5.5f), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
-        Block("Rail Bottom", 15, new Vector3(-11, -0.2f, -6), new Vector3(11, 1.4f, -5.5f), 0.3f, 0, t);
+        Block("Rail Left", 15, new Vector3(-11, -0.9f, -6), new Vector3(-10.5f, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Right", 15, new Vector3(10.5f, -0.9f, -6), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Top", 15, new Vector3(-11, -0.9f, 5.5f), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
+        Block("Rail Bottom", 15, new Vector3(-11, -0.9f, -6), new Vector3(11, 1.4f, -5.5f), 0.3f, 0, t);
+        Block("Pocket Tray", 13, new Vector3(-10.5f, -0.9f, -5.5f), new Vector3(10.5f, -0.5f, 5.5f), 0, slate, t);
         // Pockets in order round the table; targets 3-5 and 12-14 are the middle pockets.
         var pockets = new[] { new Vector3(-10, 0, 5), new Vector3(0, 0, 5), new Vector3(10, 0, 5), new Vector3(10, 0, -5), new Vector3(0, 0, -5), new Vector3(-10, 0, -5) };
         c.pockettargets = new Transform[18];
@@ -132,8 +133,6 @@ public static class Scenes
             Vector3 q = pockets[p];
             bool middle = q.x == 0;
             float sx = q.x < 0 ? -1 : 1, sz = q.z < 0 ? -1 : 1;
-            Vector3 min = middle ? new Vector3(-0.5f, -0.2f, sz > 0 ? 4.6f : -5.5f) : new Vector3(sx > 0 ? 9.3f : -10.5f, -0.2f, sz > 0 ? 4.3f : -5.5f);
-            Block("Pocket " + p, 13, min, min + (middle ? new Vector3(1, 0.4f, 0.9f) : new Vector3(1.2f, 0.4f, 1.2f)), 0, slate, t);
             Vector3 mouth = middle ? new Vector3(0, 1, sz * 4.75f) : new Vector3(sx * 9.6f, 1, sz * 4.6f);
             Vector3[] aim = middle
                 ? new[] { mouth, mouth + new Vector3(-0.2f, 0, 0), mouth + new Vector3(0.2f, 0, 0) }
