@@ -142,8 +142,10 @@ namespace UnityEngine
         const float Slop = 0.005f, BounceThreshold = 1f, SleepSpeed = 0.05f, SleepSpin = 0.25f, RollingResistance = 0.01f;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
+        // Bodies lying on a level surface: only these can fall asleep.
+        static HashSet<Rigidbody> resting = new HashSet<Rigidbody>();
 
-        internal static void Reset() { touching.Clear(); overlapping.Clear(); }
+        internal static void Reset() { touching.Clear(); overlapping.Clear(); resting.Clear(); }
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) =>
             Cast(origin, radius, direction, out hit, maxDistance, layerMask, c => true);
@@ -237,6 +239,7 @@ namespace UnityEngine
                         if (o.Closest(c).distance < reach) pairs.Add((s, o));
                 }
                 var now = new HashSet<(Collider, Collider)>();
+                resting.Clear();
                 for (int pass = 0; pass < 4; pass++)
                     foreach (var (s, o) in pairs) Contact(s, o, h, pass == 0, now, messages, others);
                 touching = now;
@@ -244,14 +247,12 @@ namespace UnityEngine
             foreach (Rigidbody b in bodies)
             {
                 if (b.angularVelocity.magnitude > b.maxAngularVelocity) b.angularVelocity = b.angularVelocity.normalized * b.maxAngularVelocity;
-                if (b.velocity.magnitude < SleepSpeed && b.angularVelocity.magnitude < SleepSpin && Supported(b))
+                if (b.velocity.magnitude < SleepSpeed && b.angularVelocity.magnitude < SleepSpin && resting.Contains(b))
                 { b.velocity = Vector3.zero; b.angularVelocity = Vector3.zero; }
             }
             Triggers(all, messages);
             foreach (var (to, method, arg) in messages) Engine.Send(to, method, arg, false);
         }
-
-        static bool Supported(Rigidbody b) => touching.Any(p => (p.Item1.body == b || p.Item2.body == b));
 
         static void Contact(SphereCollider s, Collider other, float h, bool first, HashSet<(Collider, Collider)> now, List<(GameObject, string, object)> messages, List<Collider> solid)
         {
@@ -266,6 +267,7 @@ namespace UnityEngine
             Vector3 n = outward; // from the other shape toward the sphere
             if (first)
             {
+                if (n.y > 0.99f) resting.Add(a);
                 now.Add((s, other));
                 if (!touching.Contains((s, other)))
                 {
