@@ -77,26 +77,25 @@ namespace UnityEngine
         // Whether p lies on this box's top face.
         internal bool Carries(Vector3 p)
         {
-            Vector3 c = transform.position + Vector3.Scale(center, transform.lossyScale), h = Half;
+            Vector3 c = Centre, h = Half;
             return Math.Abs(p.x - c.x) <= h.x && Math.Abs(p.z - c.z) <= h.z && Math.Abs(p.y - (c.y + h.y)) < 0.02f;
         }
 
         public Vector3 size { get; set; } = Vector3.one;
         public Vector3 center { get; set; }
+        internal Vector3 Centre => transform.position + Vector3.Scale(center, transform.lossyScale);
         internal Vector3 Half { get { Vector3 h = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)); } }
         internal override (Vector3 point, Vector3 normal, float distance) Closest(Vector3 p)
         {
-            {
-                Vector3 c = transform.position + Vector3.Scale(center, transform.lossyScale), h = Half, d = p - c;
-                Vector3 q = new Vector3(Mathf.Clamp(d.x, -h.x, h.x), Mathf.Clamp(d.y, -h.y, h.y), Mathf.Clamp(d.z, -h.z, h.z));
-                Vector3 out_ = d - q;
-                if (out_.sqrMagnitude > 1e-12f) return (c + q, out_.normalized, out_.magnitude);
-                // Inside: the nearest face.
-                float dx = h.x - Math.Abs(d.x), dy = h.y - Math.Abs(d.y), dz = h.z - Math.Abs(d.z);
-                if (dx <= dy && dx <= dz) return (c + new Vector3(Math.Sign(d.x) * h.x, d.y, d.z), new Vector3(d.x < 0 ? -1 : 1, 0, 0), -dx);
-                if (dy <= dz) return (c + new Vector3(d.x, Math.Sign(d.y) * h.y, d.z), new Vector3(0, d.y < 0 ? -1 : 1, 0), -dy);
-                return (c + new Vector3(d.x, d.y, Math.Sign(d.z) * h.z), new Vector3(0, 0, d.z < 0 ? -1 : 1), -dz);
-            }
+            Vector3 c = Centre, h = Half, d = p - c;
+            Vector3 q = new Vector3(Mathf.Clamp(d.x, -h.x, h.x), Mathf.Clamp(d.y, -h.y, h.y), Mathf.Clamp(d.z, -h.z, h.z));
+            Vector3 out_ = d - q;
+            if (out_.sqrMagnitude > 1e-12f) return (c + q, out_.normalized, out_.magnitude);
+            // Inside: the nearest face.
+            float dx = h.x - Math.Abs(d.x), dy = h.y - Math.Abs(d.y), dz = h.z - Math.Abs(d.z);
+            if (dx <= dy && dx <= dz) return (c + new Vector3(Math.Sign(d.x) * h.x, d.y, d.z), new Vector3(d.x < 0 ? -1 : 1, 0, 0), -dx);
+            if (dy <= dz) return (c + new Vector3(d.x, Math.Sign(d.y) * h.y, d.z), new Vector3(0, d.y < 0 ? -1 : 1, 0), -dy);
+            return (c + new Vector3(d.x, d.y, Math.Sign(d.z) * h.z), new Vector3(0, 0, d.z < 0 ? -1 : 1), -dz);
         }
     }
 
@@ -254,7 +253,7 @@ namespace UnityEngine
             foreach (var (to, method, arg) in messages) Engine.Send(to, method, arg, false);
         }
 
-        static void Contact(SphereCollider s, Collider other, float h, bool first, HashSet<(Collider, Collider)> now, List<(GameObject, string, object)> messages, List<Collider> solid)
+        static void Contact(SphereCollider s, Collider other, float h, bool first, HashSet<(Collider, Collider)> now, List<(GameObject, string, object)> messages, List<Collider> others)
         {
             Rigidbody a = s.body, b = other.body != null && other.body.Dynamic ? other.body : null;
             float r = s.WorldRadius;
@@ -263,7 +262,7 @@ namespace UnityEngine
             if (gap > Slop) return;
             // The edge where two blocks of a floor meet is not felt by a ball rolling across it.
             Vector3 under = s.Centre - new Vector3(0, r, 0);
-            if (other is BoxCollider && outward.y > 0.05f && outward.y < 0.999f && solid.Any(o => o != other && o is BoxCollider box && box.Carries(under))) return;
+            if (other is BoxCollider && outward.y > 0.05f && outward.y < 0.999f && others.Any(o => o != other && o is BoxCollider box && box.Carries(under))) return;
             Vector3 n = outward; // from the other shape toward the sphere
             if (first)
             {
