@@ -533,16 +533,17 @@ gamestage = 1;
 public virtual void changechosencolour() {
 if (ballcanbechanged > 0) {
 if (gametype ==1 || gametype ==2) {
-// In gametypes 1 and 2, the two players always hold opposite groups, and currentballtype follows
-// the new group. Marking the choice as made stops it from being reassigned automatically.
+// In gametypes 1 and 2, the two players always hold opposite groups: the player at the table
+// (currentplayer 0 is player 1) takes the new group, and currentballtype follows it. Marking the
+// choice as made stops it from being reassigned automatically.
 if (currentballtype ==1) {
-p1balltype = 0;
-p2balltype = 1;
+p1balltype = currentplayer;
+p2balltype = 1 - currentplayer;
 haschosenballtype = 1;
 currentballtype = 0;
 } else {
-p1balltype = 1;
-p2balltype = 0;
+p1balltype = 1 - currentplayer;
+p2balltype = currentplayer;
 haschosenballtype = 1;
 currentballtype = 1;
 }

@@ -158,7 +158,7 @@ public class varholderscript : MonoBehaviour {
 			usingmfi = 0;
 			PlayerPrefs.SetInt("usingmfi",0);
 		}
-		if (PlayerPrefs.GetInt("usingtilt")>0){
+		if (PlayerPrefs.HasKey("usingtilt")){
 			usingtilt=PlayerPrefs.GetInt("usingtilt");
 		}else {
 			usingtilt = 1;

@@ -299,12 +299,14 @@ public class GameTests
         Assert.False(c.jumpbuttons[3].gameObject.activeSelf);
         c.ToStage(3);
 
+        // Player 2 at the table takes the new group; player 1 keeps the other.
+        c.currentplayer = 1;
         c.currentballtype = 0;
         c.SendMessage("changechosencolour");
-        Assert.Equal((1, 0, 1), (c.p1balltype, c.p2balltype, c.currentballtype));
+        Assert.Equal((0, 1, 1), (c.p1balltype, c.p2balltype, c.currentballtype));
         Assert.Equal(12, c.legalballstohit[12]);
         Assert.Equal(0, c.legalballstohit[3]);
-        Assert.Equal(c.ballimages[17], (c.currentplayer == 0 ? c.p1ballimage : c.p2ballimage)[0].overrideSprite);
+        Assert.Equal(c.ballimages[17], c.p2ballimage[0].overrideSprite);
         c.ballcanbechanged = 0;
         c.SendMessage("changechosencolour");
         Assert.Equal(1, c.currentballtype);

@@ -37,6 +37,14 @@ public class SettingsTests
     }
 
     [Fact]
+    public void TiltSavedOffStaysOffAtTheNextStart()
+    {
+        menucreencamscript m = Harness.Menu(() => PlayerPrefs.SetInt("usingtilt", 0));
+        Assert.Equal("Tilt to Aim : Off", m.texts[12].text);
+        Assert.Equal((0, 0), (Harness.Vars.usingtilt, PlayerPrefs.GetInt("usingtilt")));
+    }
+
+    [Fact]
     public void OpponentOrderIsShuffledOnceSavedAndKept()
     {
         Harness.Boot();
