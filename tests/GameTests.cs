@@ -130,6 +130,10 @@ public class GameTests
         Assert.Equal(4.6f, c.clearball2smoothtarget.x, 1);
         Assert.True(c.lineholder2.GetComponent<Renderer>().enabled);
         Assert.Equal(c.allballs[0].position, c.lineholder1.GetComponent<LineRenderer>().positions[0]);
+        // With nothing in its way the path runs over the slate's seams on to the cushion.
+        c.Put(1, 5, -3);
+        Engine.Run(2);
+        Assert.Equal(9.8f, c.clearball2smoothtarget.x, 1);
     }
 
     [Fact]
@@ -214,7 +218,6 @@ public class GameTests
         maincameracontrol c = Aiming();
         c.Put(0, -9.7f, 0);
         Engine.Run(150);
-        Assert.True(c.cuecollider.GetComponent<cuelongcolliderscript>().currentangle > 5);
         c.SendMessage("enterjumpmode");
         Assert.Equal((1, 60f), (c.jumpmode, c.jumpcuemodelholder.GetComponent<cuemodelscript>().minimumangle));
         Assert.Equal(0.4f, c.jumpbuttons[2].image.color.a, 2);

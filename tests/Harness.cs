@@ -53,8 +53,6 @@ static class Harness
         }
         return done();
     }
-
-    public static string Show() => Program.Show();
 }
 
 static class Table

@@ -19,8 +19,6 @@ namespace UnityEngine
         static int? pendingScene;
         public static int sceneIndex { get; private set; } = -1;
         public static int frameCount { get; private set; }
-        // Exceptions thrown by the scripts; like Unity, the loop logs them and goes on.
-        public static readonly List<string> errors = new List<string>();
 
         public static void RegisterScene(int index, Action build) => builders[index] = build;
 
@@ -28,7 +26,7 @@ namespace UnityEngine
         public static void Start(int scene)
         {
             foreach (GameObject g in objects) g.destroyed = true;
-            objects.Clear(); invokes.Clear(); destroys.Clear(); errors.Clear();
+            objects.Clear(); invokes.Clear(); destroys.Clear();
             Time.time = 0; frameCount = 0;
             Input.Reset();
             Physics.Reset();
@@ -101,13 +99,13 @@ namespace UnityEngine
 
         static void Call(MonoBehaviour b, string method) { MethodInfo m = Find(b.GetType(), method, 0); if (m != null) Run(b, m, null); }
 
+        // Like Unity, an exception a script throws is logged and the loop goes on.
         static void Run(MonoBehaviour b, MethodInfo m, object[] args)
         {
             try { m.Invoke(b, args); }
             catch (TargetInvocationException e)
             {
                 string text = $"{b.GetType().Name}.{m.Name}: {e.InnerException.GetType().Name}: {e.InnerException.Message}";
-                errors.Add(text);
                 string at = e.InnerException.StackTrace?.Split('\n')[0].Trim();
                 Console.Error.WriteLine("Exception in " + text + " " + at);
             }

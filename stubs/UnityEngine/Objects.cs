@@ -80,8 +80,9 @@ namespace UnityEngine
         public void SetActive(bool value) => activeSelfValue = value;
         public bool active { get => activeInHierarchy; set => SetActive(value); }
 
+        // Only objects in the scene: an object whose root is an asset is not found.
         public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(g => g.name == name && !g.destroyed && !g.isAsset && g.activeInHierarchy);
+            Engine.objects.FirstOrDefault(g => g.name == name && Engine.Live(g) && g.activeInHierarchy);
 
         // Calls the named method on every script of this object, with no or one argument.
         public void SendMessage(string method, object value = null) => Engine.Send(this, method, value, true);

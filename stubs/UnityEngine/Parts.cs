@@ -28,10 +28,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public Color startColor { get; private set; }
-        public Color endColor { get; private set; }
         public readonly Vector3[] positions = new Vector3[2];
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+        public void SetColors(Color start, Color end) { }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
     }
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public struct LayerMask
     {
@@ -26,13 +26,12 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
+        public Vector3 point;
     }
 
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
@@ -82,8 +81,7 @@ namespace UnityEngine
         }
 
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
-        internal Vector3 Centre => transform.position + Vector3.Scale(center, transform.lossyScale);
+        internal Vector3 Centre => transform.position;
         internal Vector3 Half { get { Vector3 h = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)); } }
         internal override (Vector3 point, Vector3 normal, float distance) Closest(Vector3 p)
         {
@@ -122,9 +120,8 @@ namespace UnityEngine
         public void AddForceAtPosition(Vector3 force, Vector3 point, ForceMode mode)
         {
             if (kinematic) return;
-            float scale = mode == ForceMode.Impulse ? 1 : Time.deltaTime;
-            velocity += force * (scale / mass);
-            if (!freezeRotation) angularVelocity += Vector3.Cross(point - position, force) * (scale * InverseInertia);
+            velocity += force / mass;
+            if (!freezeRotation) angularVelocity += Vector3.Cross(point - position, force) * InverseInertia;
         }
         public Vector3 GetPointVelocity(Vector3 worldPoint) => velocity + Vector3.Cross(angularVelocity, worldPoint - position);
 
@@ -137,7 +134,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         const float Slop = 0.005f, BounceThreshold = 1f, SleepSpeed = 0.05f, SleepSpin = 0.25f, RollingResistance = 0.01f;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
@@ -156,10 +153,11 @@ namespace UnityEngine
             hit = default;
             direction = direction.normalized;
             float best = float.MaxValue;
-            foreach (Collider c in Colliders().Where(c => !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0 && accept(c)))
+            List<Collider> all = Colliders();
+            foreach (Collider c in all.Where(c => !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0 && accept(c)))
             {
                 if (c.Closest(origin).distance < radius + 1e-3f) continue;
-                float? t = c is SphereCollider s ? CastSphere(origin, radius, direction, s) : March(origin, radius, direction, c, maxDistance);
+                float? t = c is SphereCollider s ? CastSphere(origin, radius, direction, s) : March(origin, radius, direction, c, maxDistance, all);
                 if (t is float d && d <= maxDistance && d < best)
                 {
                     best = d;
@@ -180,17 +178,27 @@ namespace UnityEngine
             return Math.Max(0, -b - (float)Math.Sqrt(disc));
         }
 
-        // Steps the sphere along the ray by its clearance until it touches the shape.
-        static float? March(Vector3 o, float r, Vector3 dir, Collider c, float maxDistance)
+        // Steps the sphere along the ray by its clearance until it touches the shape while moving
+        // into it; a surface it slides along, or a seam of the floor, is passed over.
+        static float? March(Vector3 o, float r, Vector3 dir, Collider c, float maxDistance, List<Collider> all)
         {
             float t = 0;
             for (int i = 0; i < 400 && t <= maxDistance; i++)
             {
-                float gap = c.Closest(o + dir * t).distance - r;
-                if (gap < 1e-4f) return t;
+                Vector3 p = o + dir * t;
+                var (_, normal, distance) = c.Closest(p);
+                float gap = distance - r;
+                if (gap < 1e-4f && Vector3.Dot(dir, normal) < -1e-3f && !Seam(c, p, r, normal, all)) return t;
                 t += Math.Max(gap, 1e-3f);
             }
             return null;
+        }
+
+        // The edge where two blocks of a floor meet is not felt by a ball rolling across it.
+        static bool Seam(Collider other, Vector3 centre, float r, Vector3 outward, List<Collider> all)
+        {
+            Vector3 under = centre - new Vector3(0, r, 0);
+            return other is BoxCollider && outward.y > 0.05f && all.Any(o => o != other && o is BoxCollider box && box.Carries(under));
         }
 
         static List<Collider> Colliders() => Engine.Scene.Where(g => g.activeInHierarchy)
@@ -260,9 +268,7 @@ namespace UnityEngine
             var (point, outward, dist) = other.Closest(s.Centre);
             float gap = dist - r;
             if (gap > Slop) return;
-            // The edge where two blocks of a floor meet is not felt by a ball rolling across it.
-            Vector3 under = s.Centre - new Vector3(0, r, 0);
-            if (other is BoxCollider && outward.y > 0.05f && outward.y < 0.999f && others.Any(o => o != other && o is BoxCollider box && box.Carries(under))) return;
+            if (outward.y < 0.999f && Seam(other, s.Centre, r, outward, others)) return;
             Vector3 n = outward; // from the other shape toward the sphere
             if (first)
             {
@@ -271,9 +277,9 @@ namespace UnityEngine
                 if (!touching.Contains((s, other)))
                 {
                     Vector3 vb = b?.velocity ?? Vector3.zero;
-                    var contact = new[] { new ContactPoint { point = point, normal = n } };
-                    messages.Add((s.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject, collider = other, relativeVelocity = vb - a.velocity, contacts = contact }));
-                    messages.Add((other.gameObject, "OnCollisionEnter", new Collision { gameObject = s.gameObject, collider = s, relativeVelocity = a.velocity - vb, contacts = contact }));
+                    var contact = new[] { new ContactPoint { point = point } };
+                    messages.Add((s.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject, relativeVelocity = vb - a.velocity, contacts = contact }));
+                    messages.Add((other.gameObject, "OnCollisionEnter", new Collision { gameObject = s.gameObject, relativeVelocity = a.velocity - vb, contacts = contact }));
                 }
             }
             float ia = 1f / a.mass, ib = b == null ? 0 : 1f / b.mass;
