@@ -97,6 +97,10 @@ public static class Scenes
             return f;
         });
         m.slidingpanels = Many(9, i => Ui<Image>("Panel " + (i + 1), canvas, 300, 540, 500, 800).gameObject);
+        // Start puts away only eight panels; the ninth is built where it leaves them: off to the
+        // right and hidden.
+        m.slidingpanels[8].transform.localPosition = new Vector3(2300, 540, 300);
+        m.slidingpanels[8].SetActive(false);
         var play = Ui<Button>("Play Button", canvas, 960, 100);
         m.playbutton = play.gameObject;
         m.startbutton = play;
@@ -104,7 +108,8 @@ public static class Scenes
 
     // The table: slate 20 x 10 (x -10..10, z -5..5) with its top at y 0.8, so that a ball rests
     // at the height the balls are racked at (1); cushions with gaps at six pockets, a hole in the
-    // slate at each pocket, and under the slate the tray (layer 13) that potted balls fall onto.
+    // slate at each pocket, and under the table and all round it the tray (layer 13) that potted
+    // balls, and balls that leave the table, fall onto.
     static void Table(maincameracontrol c)
     {
         Transform t = Make("Table").transform;
@@ -123,7 +128,7 @@ public static class Scenes
         Block("Rail Right", 15, new Vector3(10.5f, -0.9f, -6), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
         Block("Rail Top", 15, new Vector3(-11, -0.9f, 5.5f), new Vector3(11, 1.4f, 6), 0.3f, 0, t);
         Block("Rail Bottom", 15, new Vector3(-11, -0.9f, -6), new Vector3(11, 1.4f, -5.5f), 0.3f, 0, t);
-        Block("Pocket Tray", 13, new Vector3(-10.5f, -0.9f, -5.5f), new Vector3(10.5f, -0.5f, 5.5f), 0, slate, t);
+        Block("Pocket Tray", 13, new Vector3(-100, -0.9f, -100), new Vector3(100, -0.5f, 100), 0, slate, t);
         // Pockets in order round the table; targets 3-5 and 12-14 are the middle pockets.
         var pockets = new[] { new Vector3(-10, 0, 5), new Vector3(0, 0, 5), new Vector3(10, 0, 5), new Vector3(10, 0, -5), new Vector3(0, 0, -5), new Vector3(-10, 0, -5) };
         c.pockettargets = new Transform[18];
@@ -267,39 +272,39 @@ public static class Scenes
         c.thiscamera = Add<Camera>(cam);
         c.cuehitsound = Add<AudioSource>(cam);
 
-        // A cue rig: the pivot lifts the cue over what its long collider touches; the cue holder
-        // slides along its local x toward the hit target at the ball.
-        (GameObject pivot, GameObject holder, GameObject target, GameObject hpholder, GameObject hp) Cue(Transform parent, string pre)
+        // A cue rig: the cue holder slides along its local x toward the hit target; both hang
+        // under the jump cue holder, which tilts the cue up (2 degrees to start) without turning
+        // it off the aim. The player's hangs under a pivot that turns back the hit point holder's
+        // turn, so that it stays level unless its long collider lifts it over a cushion or ball.
+        (GameObject jumpcue, GameObject holder, GameObject target, GameObject hpholder, GameObject hp) Cue(Transform parent, string pre, bool lifted)
         {
-            GameObject pivot = Make(pre + "Cue Pivot", parent);
-            GameObject dir = Make(pre + "Cue Line", pivot.transform);
-            dir.transform.localRotation = Quaternion.Euler(0, -90, 0);
-            GameObject holder = Make(pre + "Cue Holder", dir.transform, -12, 0, 0);
-            holder.transform.localRotation = Quaternion.Euler(0, 0, 90);
-            var mover = Add<newcuemodelmover>(holder);
-            mover.shaft = Make(pre + "Cue Shaft", holder.transform).transform;
-            GameObject target = Make(pre + "Hit Target", dir.transform);
             GameObject hpholder = Make(pre + "Hit Point Holder", parent);
             GameObject hp = Make(pre + "Hit Point", hpholder.transform, 0, 0, -0.2f);
-            return (pivot, holder, target, hpholder, hp);
+            GameObject jumpcue = Make(pre + "Jump Cue Holder", lifted ? Make(pre + "Cue Pivot", hpholder.transform).transform : parent);
+            jumpcue.transform.localRotation = Quaternion.Euler(0, -90, -2);
+            GameObject holder = Make(pre + "Cue Holder", jumpcue.transform, -12, 0, 0);
+            holder.transform.localRotation = Quaternion.Euler(0, 0, 90);
+            Add<newcuemodelmover>(holder).shaft = Rend(Make(pre + "Cue Shaft", holder.transform), "Shaft").transform;
+            GameObject target = Make(pre + "Hit Target", jumpcue.transform);
+            return (jumpcue, holder, target, hpholder, hp);
         }
-        var human = Cue(manual.transform, "");
-        var cpu = Cue(cpuswivel.transform, "CPU ");
-        GameObject longcollider = Make("Cue Long Collider", human.pivot.transform, 0, 0.2f, -1.2f);
+        var human = Cue(manual.transform, "", true);
+        var cpu = Cue(cpuswivel.transform, "CPU ", false);
+        Transform pivot = human.jumpcue.transform.parent;
+        GameObject longcollider = Make("Cue Long Collider", pivot, 0, 0.2f, -1.2f);
         longcollider.layer = 14;
         var trigger = Add<SphereCollider>(longcollider);
         trigger.radius = 0.25f;
         trigger.isTrigger = true;
         var lifter = Add<cuelongcolliderscript>(longcollider);
-        lifter.holder = human.pivot.transform;
+        lifter.holder = pivot;
         lifter.hitpointholder = human.hpholder.transform;
-        GameObject jumpcue = Make("Jump Cue Holder", manual.transform);
-        var tilt = Add<cuemodelscript>(jumpcue);
+        var tilt = Add<cuemodelscript>(human.jumpcue);
         tilt.angletarget = human.hpholder.transform;
         tilt.forwardtarget = swivel.transform;
         tilt.forwardtarget2 = manual.transform;
         tilt.hitpointpos = human.hp.transform;
-        c.poolshafts = new[] { Rend(human.holder.transform.GetChild(0).gameObject, "Shaft"), Rend(cpu.holder.transform.GetChild(0).gameObject, "Shaft") };
+        c.poolshafts = new[] { human.holder, cpu.holder }.Select(h => h.GetComponent<newcuemodelmover>().shaft.GetComponent<Renderer>()).ToArray();
         c.poolmiddles = new[] { Rend(Make("Cue Middle", human.holder.transform), "Middle"), Rend(Make("CPU Cue Middle", cpu.holder.transform), "Middle") };
         c.poolshaftmaterials = Mats("Shaft", 14);
         c.poolmiddlematerials = Mats("Middle", 14);
@@ -308,16 +313,14 @@ public static class Scenes
 
         c.ballfollower = follower; c.ballfollowerslower = slower;
         c.ballfollowerswivel = swivel.gameObject; c.cpuballfollowerswivel = cpuswivel.gameObject;
-        c.manualswiveller = manual; c.camholder = camholder; c.camsecondholder = camsecond;
+        c.manualswiveller = manual; c.camsecondholder = camsecond;
         c.cuemodelholder = human.holder; c.hittarget = human.target; c.hitpointholder = human.hpholder; c.hitpoint = human.hp;
         c.cpucuemodelholder = cpu.holder; c.cpuhittarget = cpu.target; c.cpuhitpointholder = cpu.hpholder; c.cpuhitpoint = cpu.hp;
-        c.jumpcuemodelholder = jumpcue; c.cuecollider = longcollider;
-        c.statictarget = statictarget; c.cpushottarget = cpushottarget;
+        c.jumpcuemodelholder = human.jumpcue;
+        c.cpushottarget = cpushottarget;
         c.aimsphere = Make("Aim Sphere"); Rend(c.aimsphere, "Aim");
         c.clearball1 = Make("Ghost Ball"); Rend(c.clearball1, "Ghost");
         c.clearball2 = Make("Object Ball End"); Rend(c.clearball2, "Ghost");
-        c.clearball1pos = Make("Ghost Ball Position");
-        c.disposable = Make("Disposable");
         c.lineholder1 = Make("Guide Line"); Add<LineRenderer>(c.lineholder1);
         c.lineholder2 = Make("Object Ball Line"); Add<LineRenderer>(c.lineholder2);
         c.line1material = new Material("Line 1");
@@ -332,6 +335,10 @@ public static class Scenes
         Add<VignetteAndChromaticAberration>(roving);
         c.rovingcameratarget = Make("Roving Camera Target").transform;
         c.camerapositions = new[] { Make("View 2", null, 0, 18, 0), Make("View 3", null, -14, 5, 0), Make("View 4", null, 14, 5, 0), Make("View 5", null, 0, 6, -12) }.Select(g => g.transform).ToArray();
+        // Each view looks at the table: from above, and down the table from either end.
+        c.camerapositions[0].localRotation = Quaternion.Euler(90, 0, 0);
+        c.camerapositions[1].localRotation = Quaternion.Euler(16, 90, 0);
+        c.camerapositions[2].localRotation = Quaternion.Euler(16, -90, 0);
         c.vrcam = Make("VR Camera", null, -14, 3, 0);
         Add<Camera>(c.vrcam);
         Add<GvrViewer>(c.vrcam);
@@ -360,7 +367,6 @@ public static class Scenes
         c.jumpbuttontexts = hud.SelectMany(h => h.jumptext).ToArray();
         c.playerfaces = Sprites("Face", 10);
         c.ballimages = Sprites("Ball Image", 27);
-        c.breaktext = Label("Break", flat, 960, 60);
         c.potpercenttext = Label("Pot Percent", flat, 960, 30);
         c.spinimages = Many(3, i => Ui<Image>("Spin " + i, flat, 1700, 200, 200 - i * 150, 200 - i * 150));
         c.spinimagepositions = new Vector3[3];
@@ -398,12 +404,11 @@ public static class Scenes
         c.breaklinedist = -5;
         c.breakcircledist = 1.72f;
         c.spinmultiplier = 1;
-        c.lineLayerMask = (1 << 9) | (1 << 10) | (1 << 11) | (1 << 16);
+        c.lineLayerMask = (1 << 9) | (1 << 10) | (1 << 11);
         c.ballLayerMask = (1 << 9) | (1 << 10);
         c.allballs = new Rigidbody[22];
         c.ballsmoving = new int[25];
         c.ballspotted = new int[25];
-        c.oldballspotted = new int[25];
         c.legalballstohit = new int[22];
         c.legalballstopot = new int[22];
         c.ballpointvalue = new float[22];

@@ -140,7 +140,7 @@ public class GameTests
     public void GuideBendsOffACushion()
     {
         maincameracontrol c = Aiming();
-        c.statictarget.transform.position = new Vector3(0, 1, 10);
+        GameObject.Find("Static Target").transform.position = new Vector3(0, 1, 10);
         Engine.Run(60);
         Vector3 bounce = c.clearball1.transform.position;
         Assert.Equal(5 - 0.22f, bounce.z, 1);
@@ -200,10 +200,12 @@ public class GameTests
         c.hitpointholder.transform.localRotation = Quaternion.Euler(30, 0, 0);
         Engine.Run(1);
         float power = (-c.cuemodelholder.transform.localPosition.x - 5.19f) * 1.9f;
+        Vector3 line = c.cuemodelholder.transform.position - c.hittarget.transform.position;
         Vector3 aim = c.manualswiveller.transform.forward;
         Fire(c);
         Rigidbody cue = c.allballs[0];
-        Assert.Equal(power, cue.velocity.magnitude, 1);
+        // The power goes along the cue, and only its share on the table's plane is kept.
+        Assert.Equal(power * Flat(line).magnitude / line.magnitude, cue.velocity.magnitude, 1);
         Assert.True(Vector3.Dot(cue.velocity.normalized, aim) > 0.99f);
         Assert.True(Vector3.Dot(cue.angularVelocity, Vector3.Cross(Vector3.up, aim)) > 0);
         Assert.Equal((8, 0), (c.gamestage, c.canrerack));
@@ -212,25 +214,40 @@ public class GameTests
         Assert.Equal(9, c.firstballhit);
     }
 
+    // Lets the cue tilt to the mode's angle, then fires with the cue pulled well back.
+    static Vector3 FireIn(maincameracontrol c, string mode, float sidespin)
+    {
+        c.SendMessage(mode);
+        c.hitpointholderrotatey = sidespin;
+        c.hitpointholder.transform.localRotation = Quaternion.Euler(c.hitpointholderrotatex, sidespin, 0);
+        Engine.Run(300);
+        Assert.True(Harness.RunUntil(() => c.cuemodelholder.transform.localPosition.x < -16, 300));
+        Fire(c);
+        return c.allballs[0].velocity;
+    }
+
+    static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
+
     [Fact]
-    public void JumpLiftsAndMassePressesOnARaisedCue()
+    public void JumpLeavesTheClothMasseCurvesAndSideSpinKeepsTheAim()
     {
         maincameracontrol c = Aiming();
-        c.Put(0, -9.7f, 0);
-        Engine.Run(150);
+        Vector3 aim = c.manualswiveller.transform.forward;
+        Assert.True(Vector3.Angle(Flat(FireIn(c, "enternormalmode", 40)), aim) < 1);
+
+        c = Aiming();
         c.SendMessage("enterjumpmode");
         Assert.Equal((1, 60f), (c.jumpmode, c.jumpcuemodelholder.GetComponent<cuemodelscript>().minimumangle));
         Assert.Equal(0.4f, c.jumpbuttons[2].image.color.a, 2);
-        Fire(c);
-        Assert.True(c.allballs[0].velocity.y > 0.3f);
+        FireIn(c, "enterjumpmode", 0);
         Assert.Equal(0, c.jumpmode);
+        Assert.True(Harness.RunUntil(() => c.allballs[0].position.y > 1.5f, 60));
 
         c = Aiming();
-        c.Put(0, -9.7f, 0);
-        Engine.Run(150);
-        c.SendMessage("entermassemode");
-        Fire(c);
-        Assert.True(c.allballs[0].velocity.y < -0.3f);
+        Vector3 start = FireIn(c, "entermassemode", 40);
+        Assert.True(start.y < -1);
+        Engine.Run(40);
+        Assert.True(Vector3.Angle(Flat(start), Flat(c.allballs[0].velocity)) > 30);
     }
 
     [Fact]
@@ -253,6 +270,17 @@ public class GameTests
         Assert.True(Harness.RunUntil(() => c.allballs[5].velocity.magnitude == 0, 600));
         Engine.Run(10);
         Assert.Equal(0, c.ballsmoving[5]);
+    }
+
+    [Fact]
+    public void ABallThatLeavesTheTableIsPottedAndPlayGoesOn()
+    {
+        maincameracontrol c = Aiming();
+        Fire(c);
+        Engine.Run(1);
+        c.allballs[0].transform.position = new Vector3(-6, 2, 6.5f);
+        Assert.True(Harness.RunUntil(() => c.cueballscratched == 1, 120));
+        c.ToStage(3);
     }
 
     [Fact]

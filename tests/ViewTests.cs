@@ -153,7 +153,7 @@ public class ViewTests
         Assert.Equal(1, follower.position.y, 3);
         Engine.Run(100);
         Assert.Equal(new Vector3(-3, 1, 2), follower.position, new Near(0.01f));
-        Vector3 toTarget = c.statictarget.transform.position - c.allballs[0].position;
+        Vector3 toTarget = GameObject.Find("Static Target").transform.position - c.allballs[0].position;
         Assert.Equal(Mathf.Atan2(toTarget.x, toTarget.z) * Mathf.Rad2Deg, c.ballfollowerswivel.transform.eulerAngles.y, 0);
         Transform shadow = c.allballs[0].transform.parent.Find("Shadow");
         Assert.Equal(new Vector3(-3, 0.1195f, 2), shadow.position, new Near(0.01f));
@@ -162,8 +162,9 @@ public class ViewTests
         Assert.Equal(0, c.cpuballfollowerswivel.transform.eulerAngles.y, 1);
         c.Put(0, -9.7f, 0);
         Engine.Run(60);
-        Assert.True(c.cuecollider.GetComponent<cuelongcolliderscript>().currentangle > 2);
-        Assert.True(c.jumpcuemodelholder.transform.localRotation.eulerAngles.z > 1);
+        // The long collider lifts the cue over the cushion behind the ball.
+        Vector3 cue = c.cuemodelholder.transform.position - c.hittarget.transform.position;
+        Assert.True(Vector3.Angle(cue, new Vector3(cue.x, 0, cue.z)) > 5);
     }
 
     static maincameracontrol Controller(int platform = 2) => Playing(platform, 0, () => PlayerPrefs.SetInt("usingmfi", 1));

@@ -131,7 +131,6 @@ namespace UnityEngine
             }
         }
         public Transform root => parent == null ? this : parent.root;
-        public Transform GetChild(int i) => children[i];
         public Transform Find(string childName) => children.FirstOrDefault(c => c.gameObject.name == childName);
 
         public Vector3 TransformPoint(Vector3 p)
