@@ -47,6 +47,8 @@ public static class Program
 
     public static string Run(List<string> w)
     {
+        // An event, like a button's, reaches a scene whose scripts have started.
+        if (w[0] == "send" || w[0] == "set" || w[0] == "get") Engine.StartNew();
         switch (w[0])
         {
             case "frames": Engine.Run(int.Parse(w[1])); return "";

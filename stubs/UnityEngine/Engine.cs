@@ -39,15 +39,22 @@ namespace UnityEngine
         internal static bool Live(GameObject g) => !g.destroyed && !g.transform.root.gameObject.isAsset;
         internal static IEnumerable<GameObject> Scene => objects.ToArray().Where(Live);
 
-        public static void Step()
+        // Starts the scene's scripts that have not started yet: Unity does so before their first
+        // Update, and before any input event reaches them.
+        public static void StartNew()
         {
-            Input.BeginFrame();
             var behaviours = Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started && b.enabled))
             {
                 b.started = true;
                 Call(b, "Start");
             }
+        }
+
+        public static void Step()
+        {
+            Input.BeginFrame();
+            StartNew();
             Physics.Simulate(Time.deltaTime);
             foreach (MonoBehaviour b in Running()) Call(b, "Update");
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-4f).ToList())
