@@ -8,7 +8,8 @@ public partial class maincameracontrol : MonoBehaviour
 	/// cut angle over the fourth power of the ball's point value, and the lowest score wins.
 	/// Without a pot, the nearest ball with a clear line is hit; failing that, a one-cushion bank
 	/// is tried, and as a last resort the ball is aimed at directly. Results are left in
-	/// cpushottarget, aimsphere, powerdistancemulti, cpuhitpointholder and numpotavoid68.
+	/// cpushottarget, aimsphere, powerdistancemulti and cpuhitpointholder; the chosen ball's index
+	/// (the local numpotavoid68) narrows the snooker colour lists at the end.
 	/// </summary>
 	public virtual void  cpuchooseshot (  )
 	{
@@ -224,6 +225,8 @@ public partial class maincameracontrol : MonoBehaviour
 						// rather than at its exact centre.
 						var plankspot = new Vector3(allballs[i].transform.position.x + errorcnt2, allballs[i].transform.position.y, allballs[i].transform.position.z + errorcnt1);
 						cpushottarget.transform.position = plankspot;
+						// The direct hit takes the default power, not that of an earlier ball's bank.
+						powerdistancemulti = 9;
 						if( (autocam == 1) )
 						{
 							ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;

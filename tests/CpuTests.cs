@@ -63,6 +63,13 @@ public class CpuTests
         c.cpuchooseshot();
         Assert.Equal(-c.maxzdistfordouble, c.cpushottarget.transform.position.z, 2);
         Assert.InRange(c.cpushottarget.transform.position.x, -1, 1);
+
+        // A later ball with a clear line is hit directly, at the default power, not the bank's.
+        c.legalballstohit[9] = 9;
+        c.Put(9, 1, 2.3f);
+        c.cpuchooseshot();
+        Assert.True(Vector3.Distance(c.cpushottarget.transform.position, c.allballs[9].position) < 0.3f);
+        Assert.Equal(9, c.powerdistancemulti);
     }
 
     [Fact]
