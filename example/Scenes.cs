@@ -99,7 +99,7 @@ public static class Scenes
         m.slidingpanels = Many(9, i => Ui<Image>("Panel " + (i + 1), canvas, 300, 540, 500, 800).gameObject);
         // Start puts away only eight panels; the ninth is built where it leaves them: off to the
         // right and hidden.
-        m.slidingpanels[8].transform.localPosition = new Vector3(2300, 540, 300);
+        m.slidingpanels[8].transform.localPosition = new Vector3(2300, 540, 0);
         m.slidingpanels[8].SetActive(false);
         var play = Ui<Button>("Play Button", canvas, 960, 100);
         m.playbutton = play.gameObject;

@@ -200,9 +200,7 @@ public class menucreencamscript : MonoBehaviour {
 		// slides in toward the position of the first panel.
 		for(int i=0; i<8; i+=1)
 		{
-			// The z coordinate is taken from slidestartpos.x, as it also is where a panel is
-			// closed in mainbuttonclick.
-			slidingpanels[i].transform.localPosition= new Vector3(slidestartpos.x+2000,slidestartpos.y,slidestartpos.x);
+			slidingpanels[i].transform.localPosition= new Vector3(slidestartpos.x+2000,slidestartpos.y,slidestartpos.z);
 			slidingpanels[i].gameObject.SetActive(false);
 		}
 
@@ -588,7 +586,7 @@ public class menucreencamscript : MonoBehaviour {
 					// The open panel is hidden and moved back off-screen so it slides in again the
 					// next time.
 					slidingpanels[slidein-1].gameObject.SetActive(false);
-					slidingpanels[slidein-1].transform.localPosition= new Vector3(slidestartpos.x+2000,slidestartpos.y,slidestartpos.x);
+					slidingpanels[slidein-1].transform.localPosition= new Vector3(slidestartpos.x+2000,slidestartpos.y,slidestartpos.z);
 				}
 				
 				
