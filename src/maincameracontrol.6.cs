@@ -131,6 +131,8 @@ public partial class maincameracontrol : MonoBehaviour
 	public virtual void menuusemotionchanged()
 	{
 		if(usemotiontoggle[currentpausecanvas].isOn==true)usemotion = 1; else usemotion = 0;
+		PlayerPrefs.SetInt("usemotion",usemotion);
+		varholder.GetComponent<varholderscript>().usemotion = usemotion;
 	}
 	public virtual void menuusetiltchanged()
 	{
