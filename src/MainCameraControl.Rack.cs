@@ -166,14 +166,14 @@ public virtual void setupballs()
 		// The cue ball is always allballs[0], placed at x = -5.1 on the opposite side from the
 		// rack. Layer 9 marks it apart from the object balls, and both camera followers track its
 		// inner "newball1" transform rather than the prefab root.
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5.1f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5.1f,1,0), Quaternion.Euler(Vector3.forward));
 
 
 
 		// The Rigidbody sits on the child "newball1", not on the prefab root, so every ball is
 		// looked up through that child. A prefab without it would throw here.
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		balltftemp.gameObject.layer = 9;
 		allballs[0]=ballrbtemp;
 		this.ballfollower.GetComponent<ballfollower>().targetf=balltftemp;
@@ -188,12 +188,12 @@ public virtual void setupballs()
 		// Rack layout: row n (0-based) sits at x = 5 + n*packdistx, with z steps of ±packdisty.
 		// Nine-ball uses rows of 1,2,3,2,1 for a diamond, with ball 1 at the apex and ball 9 in
 		// the centre of the middle row. With packdistx 0.5 the back ball is at x = 7.
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		// The tag is the ball number as text and matches its allballs index. Both tags and the
 		// index are used for the same ball, so they must stay equal.
 		ballprefabtemp.tag="1";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[1]=ballrbtemp;
 		// Ball 1 is in focus first, in every game type.
 		nowinfocus=1;
@@ -201,73 +201,73 @@ public virtual void setupballs()
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="6";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[6]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="5";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[5]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="2";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[2]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="9";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[9]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="4";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[4]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="7";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[7]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="8";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[8]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="3";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[3]=ballrbtemp;
 	
 
@@ -283,12 +283,12 @@ public virtual void setupballs()
 	{
 
 		totalnumberofballs=16;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5.1f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5.1f,1,0), Quaternion.Euler(Vector3.forward));
 
 
 
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		balltftemp.gameObject.layer = 9;
 		allballs[0]=ballrbtemp;
 		this.ballfollower.GetComponent<ballfollower>().targetf=balltftemp;
@@ -297,137 +297,137 @@ public virtual void setupballs()
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="1";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[1]=ballrbtemp;
 		nowinfocus=1;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="6";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[6]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="9";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[9]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="2";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[2]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="8";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[8]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="14";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[14]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="7";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[7]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="15";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[15]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="10";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[10]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="5";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[5]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="4";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[4]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="11";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[11]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="12";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[12]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0-packdisty-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="3";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[3]=ballrbtemp;
 		randomspacex=Random.Range(-randomspace,randomspace);
 		randomspacez=Random.Range(-randomspace,randomspace);
 		randomspacex=0;
 		randomspacez=0;
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(randomspacex+5+packdistx+packdistx+packdistx+packdistx,1,randomspacez+0+packdisty+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="13";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[13]=ballrbtemp;
 
 
@@ -451,12 +451,12 @@ public virtual void setupballs()
 		totalnumberofballs=22;
 		// The cue ball starts at z = -0.9 instead of on the centre line, so it does not overlap
 		// the ball at (-5, 0).
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5.1f,1,-0.9f), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5.1f,1,-0.9f), Quaternion.Euler(Vector3.forward));
 
 
 
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		balltftemp.gameObject.layer = 9;
 		allballs[0]=ballrbtemp;
 		this.ballfollower.GetComponent<ballfollower>().targetf=balltftemp;
@@ -466,132 +466,132 @@ public virtual void setupballs()
 		// The apex starts at 4.95 rather than 5, and is the only rack offset in snooker without a
 		// random draw. The ball at x = 4.545 sits just in front of the apex, so packdistx should
 		// leave a gap between the two.
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="1";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[1]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx,1,0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx,1,0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="6";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[6]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx,1,0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx,1,0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="9";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[9]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="2";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[2]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="8";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[8]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx,1,0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="14";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[14]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="7";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[7]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="15";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[15]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="10";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[10]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx,1,0+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="5";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[5]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="4";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[4]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="11";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[11]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="12";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[12]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0-packdisty-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0-packdisty-packdisty-packdisty-packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="3";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[3]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0+packdisty+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.95f+packdistx+packdistx+packdistx+packdistx,1,0+packdisty+packdisty+packdisty+packdisty), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="13";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[13]=ballrbtemp;
 
 		// Three balls go on the line x = -5 at z = -1.72, +1.72 and 0. The others go on the centre
 		// line at x = 0, x = 4.545 and x = 8.6, the last one behind the rack.
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5f,1,-1.72f), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5f,1,-1.72f), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="16";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[16]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5f,1,1.72f), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5f,1,1.72f), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="17";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[17]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(-5f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(-5f,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="18";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[18]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(0,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(0,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="19";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[19]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(4.545f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(4.545f,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="20";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[20]=ballrbtemp;
 
-		ballprefabtemp = (Transform)Instantiate(ballprefab,new Vector3(8.6f,1,0), Quaternion.Euler(Vector3.forward));
+		ballprefabtemp = Instantiate(ballprefab,new Vector3(8.6f,1,0), Quaternion.Euler(Vector3.forward));
 		ballprefabtemp.tag="21";
-		balltftemp = (ballprefabtemp.transform.Find("newball1")).transform;
-		ballrbtemp = (Rigidbody)balltftemp.GetComponent(typeof(Rigidbody));
+		balltftemp = ballprefabtemp.transform.Find("newball1");
+		ballrbtemp = balltftemp.GetComponent<Rigidbody>();
 		allballs[21]=ballrbtemp;
 
 

@@ -1,9 +1,7 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using Boo.Lang.Runtime;
 using UnityStandardAssets.ImageEffects;
 
 public partial class maincameracontrol : MonoBehaviour
@@ -75,7 +73,7 @@ public partial class maincameracontrol : MonoBehaviour
 			if (this.plat == 1)
 			{
 				GameObject eventsystem = GameObject.Find("EventSystem");
-				((EventSystem)eventsystem.GetComponent(typeof(EventSystem))).sendNavigationEvents = false;
+				eventsystem.GetComponent<EventSystem>().sendNavigationEvents = false;
 				this.usemotion = varholder.GetComponent<varholderscript>().usemotion;
 				this.usingmouse = 0;
 				this.usingtouch = 0;
@@ -133,7 +131,7 @@ public partial class maincameracontrol : MonoBehaviour
 				this.currentpausecanvas = 1;
 			}
 			this.p1nextplayer = varholder.GetComponent<varholderscript>().p1nextplayer;
-			this.p1nextplayerfloat = (float)this.p1nextplayer;
+			this.p1nextplayerfloat = this.p1nextplayer;
 			this.p1bestrun = varholder.GetComponent<varholderscript>().p1bestrun;
 			this.p2bestrun = varholder.GetComponent<varholderscript>().p2bestrun;
 			this.p1highestbreak = varholder.GetComponent<varholderscript>().p1highestbreak;
@@ -146,19 +144,19 @@ public partial class maincameracontrol : MonoBehaviour
 				// usingvr, 0 or 1, selects which copy of each UI element is written: index 0 is
 				// the flat screen set and index 1 the VR set.
 				this.faceimage[this.usingvr].gameObject.active = false;
-				this.p1nametext[this.usingvr].text = RuntimeServices.Coerce(varholder.GetComponent<varholderscript>().p1name, typeof(string)) + "-CPU";
-				this.p2nametext[this.usingvr].text = RuntimeServices.Coerce(varholder.GetComponent<varholderscript>().p2name, typeof(string)) + "-CPU";
+				this.p1nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().p1name + "-CPU";
+				this.p2nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().p2name + "-CPU";
 				if (this.gametype == 3)
 				{
 					// The displayed rank is p1nextplayer + 1 - ischamp, e.g. 2 + 1 - 0 gives "#3";
 					// game type 3 reports highest break and every other type reports best run.
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p1highestbreak, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p2highestbreak, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nHighest Break :" + this.p1highestbreak;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nHighest Break :" + this.p2highestbreak;
 				}
 				else
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p1bestrun, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p2bestrun, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nBest Run :" + this.p1bestrun;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nBest Run :" + this.p2bestrun;
 				}
 			}
 			if (this.playtype == 1)
@@ -170,15 +168,15 @@ public partial class maincameracontrol : MonoBehaviour
 				this.p1nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().p1name;
 				if (this.gametype == 3)
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p1highestbreak, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p2highestbreak, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nHighest Break :" + this.p1highestbreak;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nHighest Break :" + this.p2highestbreak;
 				}
 				else
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p1bestrun, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p2bestrun, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nBest Run :" + this.p1bestrun;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nBest Run :" + this.p2bestrun;
 				}
-				this.p2nametext[this.usingvr].text = RuntimeServices.Coerce(varholder.GetComponent<varholderscript>().p2name, typeof(string)) + "-CPU";
+				this.p2nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().p2name + "-CPU";
 			}
 			if (this.playtype == 2)
 			{
@@ -190,13 +188,13 @@ public partial class maincameracontrol : MonoBehaviour
 				this.p2nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().p2name;
 				if (this.gametype == 3)
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p1highestbreak, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p2highestbreak, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nHighest Break :" + this.p1highestbreak;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nHighest Break :" + this.p2highestbreak;
 				}
 				else
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p1bestrun, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : " + RuntimeServices.Coerce("Unranked", typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p2bestrun, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nBest Run :" + this.p1bestrun;
+					this.p2infotext[this.usingvr].text = "Local Rank : Unranked\nBest Run :" + this.p2bestrun;
 				}
 			}
 			if (this.playtype == 3)
@@ -213,16 +211,16 @@ public partial class maincameracontrol : MonoBehaviour
 				this.p2nametext[this.usingvr].text = varholder.GetComponent<varholderscript>().cpunames[varholder.GetComponent<varholderscript>().cpuorder[varholder.GetComponent<varholderscript>().p1nextplayer - 1]];
 				if (this.gametype == 3)
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(this.p1highestbreak, typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nHighest Break :" + this.p1highestbreak;
 					// The opponent's rank is p1nextplayer + ischamp, one place above the player's
 					// own rank of p1nextplayer + 1 - ischamp; e.g. with p1nextplayer 3 and ischamp
 					// 0 the player is #4 and the opponent #3.
-					this.p2infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nHighest Break :" + RuntimeServices.Coerce(varholder.GetComponent<varholderscript>().cpubestbreaks[this.p1nextplayer - 1], typeof(string));
+					this.p2infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + varholder.GetComponent<varholderscript>().ischamp) + "\nHighest Break :" + varholder.GetComponent<varholderscript>().cpubestbreaks[this.p1nextplayer - 1];
 				}
 				else
 				{
-					this.p1infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(this.p1bestrun, typeof(string));
-					this.p2infotext[this.usingvr].text = "Local Rank : #" + RuntimeServices.Coerce(this.p1nextplayer + varholder.GetComponent<varholderscript>().ischamp, typeof(string)) + "\nBest Run :" + RuntimeServices.Coerce(varholder.GetComponent<varholderscript>().cpubestruns[this.p1nextplayer - 1], typeof(string));
+					this.p1infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + 1 - varholder.GetComponent<varholderscript>().ischamp) + "\nBest Run :" + this.p1bestrun;
+					this.p2infotext[this.usingvr].text = "Local Rank : #" + (this.p1nextplayer + varholder.GetComponent<varholderscript>().ischamp) + "\nBest Run :" + varholder.GetComponent<varholderscript>().cpubestruns[this.p1nextplayer - 1];
 				}
 			}
 		}

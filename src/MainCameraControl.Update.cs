@@ -404,7 +404,7 @@ public partial class maincameracontrol : MonoBehaviour
             if(Input.GetButtonDown("Abutt"))
             {
                 var eventSystemObject = GameObject.Find("EventSystem");
-                if(!((EventSystem)eventSystemObject.GetComponent(typeof(EventSystem))).sendNavigationEvents && paused == 2)
+                if(!eventSystemObject.GetComponent<EventSystem>().sendNavigationEvents && paused == 2)
                 {
                     if(gamestage == 3)
                     {
@@ -1499,11 +1499,11 @@ public partial class maincameracontrol : MonoBehaviour
         {
             linecolor1 = Color.Lerp(linecolor1, line1color1, 0.05f);
             linecolor2 = Color.Lerp(linecolor2, line1color2, 0.05f);
-            ((LineRenderer)lineholder1.GetComponent(typeof(LineRenderer))).SetColors(linecolor1, linecolor2);
-            ((Renderer)clearball1.GetComponent(typeof(Renderer))).enabled = true;
-            ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = true;
-            ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = true;
-            ((Renderer)lineholder1.GetComponent(typeof(Renderer))).enabled = true;
+            lineholder1.GetComponent<LineRenderer>().SetColors(linecolor1, linecolor2);
+            clearball1.GetComponent<Renderer>().enabled = true;
+            lineholder2.GetComponent<Renderer>().enabled = true;
+            clearball2.GetComponent<Renderer>().enabled = true;
+            lineholder1.GetComponent<Renderer>().enabled = true;
             clearballmaterial.color = Color.Lerp(clearballmaterial.color, cbfirstcolour, 0.025f);
             // The dash texture scrolls 0.02 per frame and wraps back by one whole unit below -1,
             // so the offset stays inside [-1, 0). The second line scrolls four times as fast.
@@ -1549,9 +1549,9 @@ public partial class maincameracontrol : MonoBehaviour
                         // The ghost takes the cue ball's height, so the guide stays flat on the
                         // cloth.
                         clearball1.transform.position = new Vector3(ghostX, allballs[0].transform.position.y, ghostZ);
-                        ((Renderer)clearball1.GetComponent(typeof(Renderer))).enabled = true;
-                        ((LineRenderer)lineholder1.GetComponent(typeof(LineRenderer))).SetPosition(0, allballs[0].transform.position);
-                        ((LineRenderer)lineholder1.GetComponent(typeof(LineRenderer))).SetPosition(1, clearball1.transform.position);
+                        clearball1.GetComponent<Renderer>().enabled = true;
+                        lineholder1.GetComponent<LineRenderer>().SetPosition(0, allballs[0].transform.position);
+                        lineholder1.GetComponent<LineRenderer>().SetPosition(1, clearball1.transform.position);
                         // Texture tiling grows with line length, so the dashes keep their size
                         // however long the line is.
                         line1material.mainTextureScale = new Vector2(Vector3.Distance(allballs[0].transform.position, clearball1.transform.position) * 0.8f, 1f);
@@ -1565,20 +1565,20 @@ public partial class maincameracontrol : MonoBehaviour
                             // within 0.2 units, where it would be too short to read.
                             if(!(sweepHit.distance <= 0.2f))
                             {
-                                ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = true;
-                                ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = true;
+                                clearball2.GetComponent<Renderer>().enabled = true;
+                                lineholder2.GetComponent<Renderer>().enabled = true;
                                 // The end of the second line eases toward its target at 20% per
                                 // frame so it does not jitter as the aim moves.
                                 clearball2smoothtarget = allballs[ballNumber].transform.position + objectBallDirection * sweepHit.distance;
                                 clearball2.transform.position = Vector3.Lerp(clearball2.transform.position, clearball2smoothtarget, 0.2f);
-                                ((LineRenderer)lineholder2.GetComponent(typeof(LineRenderer))).SetPosition(0, allballs[ballNumber].transform.position);
-                                ((LineRenderer)lineholder2.GetComponent(typeof(LineRenderer))).SetPosition(1, clearball2.transform.position);
+                                lineholder2.GetComponent<LineRenderer>().SetPosition(0, allballs[ballNumber].transform.position);
+                                lineholder2.GetComponent<LineRenderer>().SetPosition(1, clearball2.transform.position);
                                 line2material.mainTextureScale = new Vector2(Vector3.Distance(allballs[ballNumber].transform.position, clearball2.transform.position) * 2.4f, 1);
                             }
                             else
                             {
-                                ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = false;
-                                ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = false;
+                                clearball2.GetComponent<Renderer>().enabled = false;
+                                lineholder2.GetComponent<Renderer>().enabled = false;
                             }
                         }
                     }
@@ -1609,22 +1609,22 @@ public partial class maincameracontrol : MonoBehaviour
                         {
                             if(!(cushionHit.distance <= 0.2f))
                             {
-                                ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = true;
-                                ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = true;
+                                clearball2.GetComponent<Renderer>().enabled = true;
+                                lineholder2.GetComponent<Renderer>().enabled = true;
                                 clearball2smoothtarget = clearball1.transform.position + reflectedDirection * cushionHit.distance;
                                 clearball2.transform.position = Vector3.Lerp(clearball2.transform.position, clearball2smoothtarget, 0.2f);
-                                ((LineRenderer)lineholder2.GetComponent(typeof(LineRenderer))).SetPosition(0, clearball1.transform.position);
-                                ((LineRenderer)lineholder2.GetComponent(typeof(LineRenderer))).SetPosition(1, clearball2.transform.position);
+                                lineholder2.GetComponent<LineRenderer>().SetPosition(0, clearball1.transform.position);
+                                lineholder2.GetComponent<LineRenderer>().SetPosition(1, clearball2.transform.position);
                                 line2material.mainTextureScale = new Vector2(Vector3.Distance(clearball1.transform.position, clearball2.transform.position) * 2.4f, 1);
                             }
                             else
                             {
-                                ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = false;
-                                ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = false;
+                                clearball2.GetComponent<Renderer>().enabled = false;
+                                lineholder2.GetComponent<Renderer>().enabled = false;
                             }
                         }
-                        ((LineRenderer)lineholder1.GetComponent(typeof(LineRenderer))).SetPosition(0, allballs[0].transform.position);
-                        ((LineRenderer)lineholder1.GetComponent(typeof(LineRenderer))).SetPosition(1, clearball1.transform.position);
+                        lineholder1.GetComponent<LineRenderer>().SetPosition(0, allballs[0].transform.position);
+                        lineholder1.GetComponent<LineRenderer>().SetPosition(1, clearball1.transform.position);
                         line1material.mainTextureScale = new Vector2(Vector3.Distance(allballs[0].transform.position, clearball1.transform.position) * 0.8f, 1);
                     }
                 }
@@ -1636,10 +1636,10 @@ public partial class maincameracontrol : MonoBehaviour
         }
         else
         {
-            ((Renderer)clearball1.GetComponent(typeof(Renderer))).enabled = false;
-            ((Renderer)lineholder2.GetComponent(typeof(Renderer))).enabled = false;
-            ((Renderer)clearball2.GetComponent(typeof(Renderer))).enabled = false;
-            ((Renderer)lineholder1.GetComponent(typeof(Renderer))).enabled = false;
+            clearball1.GetComponent<Renderer>().enabled = false;
+            lineholder2.GetComponent<Renderer>().enabled = false;
+            clearball2.GetComponent<Renderer>().enabled = false;
+            lineholder1.GetComponent<Renderer>().enabled = false;
         }
         // standardcount counts down from 599 to 0 and wraps, a 600-frame cycle. The check below
         // runs when the count is a multiple of 30, which is 20 times per cycle or every 30 frames.

@@ -95,7 +95,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public Component[] GetComponents(Type t) => gameObject.GetComponents(t);
         public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
     }
