@@ -8,18 +8,18 @@ public partial class maincameracontrol : MonoBehaviour
 	/// Without a pot, the nearest ball with a clear line is hit; failing that, a one-cushion bank
 	/// is tried, and as a last resort the ball is aimed at directly. Results are left in
 	/// cpushottarget, aimsphere, powerdistancemulti and cpuhitpointholder; the chosen ball's index
-	/// (the local numpotavoid68) narrows the snooker colour lists at the end.
+	/// (the local chosenball) narrows the snooker colour lists at the end.
 	/// </summary>
 	public virtual void  cpuchooseshot (  )
 	{
-		float past150degcpupocket;
-		float shootfivepintfromhere;
-		float powertoshootfivepint;
-		float clearpath12;
-		float errorcnt2 = 0;
-		float errorcnt1 = 0;
+		float bestpotscore;
+		float nearestcleardistance;
+		float shortestbankdistance;
+		float clearpath;
+		float jitterx = 0;
+		float jitterz = 0;
 		var cpupocket = 0;
-		var numpotavoid68 = 0;
+		var chosenball = 0;
 		// Default power scale for when no pot or bank shot overwrites it later.
 		powerdistancemulti = 9;
 		// In game type 3 with a colour due, only indices 16 to 21 stay legal for the search. The
@@ -42,9 +42,9 @@ public partial class maincameracontrol : MonoBehaviour
 		// Sentinels: 5000 exceeds any real bank distance, and 180 exceeds any pot score that
 		// passes the angle test. The checks "> 4000" and "> 175" read these to mean "nothing found
 		// yet".
-		powertoshootfivepint = 5000;
-		past150degcpupocket = 180;
-		shootfivepintfromhere = 5000;
+		shortestbankdistance = 5000;
+		bestpotscore = 180;
+		nearestcleardistance = 5000;
 		cpupocket = 0;
 		// Index i addresses legalballstohit, allballs and ballpointvalue together, so these arrays
 		// must line up by ball index. Index 0 is the cue ball and is never legal here.
@@ -52,32 +52,32 @@ public partial class maincameracontrol : MonoBehaviour
 		{
 			if( (legalballstohit[i] > 0) )
 			{
-				clearpath12 = 0;
-				errorcnt2 = 0;
-				errorcnt1 = 0;
+				clearpath = 0;
+				jitterx = 0;
+				jitterz = 0;
 				// Up to four jittered sphere casts look for a direct line to the ball. A first hit
-				// sets clearpath12 to 10, which stops further tries. errorcnt1 and errorcnt2 keep
+				// sets clearpath to 10, which stops further tries. jitterz and jitterx keep
 				// the last jitter tried, and later fallback aims reuse it.
 				for( var j = 0; (j < 4); j++ )
 				{
-					if( (clearpath12 < 5) )
+					if( (clearpath < 5) )
 					{
-						errorcnt2 = UnityEngine.Random.Range( -0.2f, 0.2f );
-						errorcnt1 = UnityEngine.Random.Range( -0.2f, 0.2f );
-						var newhitpoint = new Vector3(allballs[i].transform.position.x + errorcnt2, allballs[i].transform.position.y, allballs[i].transform.position.z + errorcnt1);
+						jitterx = UnityEngine.Random.Range( -0.2f, 0.2f );
+						jitterz = UnityEngine.Random.Range( -0.2f, 0.2f );
+						var newhitpoint = new Vector3(allballs[i].transform.position.x + jitterx, allballs[i].transform.position.y, allballs[i].transform.position.z + jitterz);
 						var newhitpointvector = ( newhitpoint - allballs[0].transform.position );
 						var newhitpointnormalised = newhitpointvector.normalized;
 						RaycastHit hit;
 						// The radius of 0.22 is wider than the pot checks use. This is so a direct
 						// hit needs a roomier lane.
-						var travel10rays = Physics.SphereCast( allballs[0].transform.position, 0.22f, newhitpointnormalised, out hit, 400f, lineLayerMask.value );
-						if( travel10rays )
+						var directlinehit = Physics.SphereCast( allballs[0].transform.position, 0.22f, newhitpointnormalised, out hit, 400f, lineLayerMask.value );
+						if( directlinehit )
 						{
 							// Balls are told apart by tag, so each object ball needs a distinct
 							// tag for this comparison to mean "reached this ball".
 							if( (hit.collider.tag == allballs[i].GetComponent<Collider>().tag) )
 							{
-								clearpath12 = 10;
+								clearpath = 10;
 								if( (autocam == 1) )
 								{
 									ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
@@ -91,36 +91,36 @@ public partial class maincameracontrol : MonoBehaviour
 				// 18 entries.
 				for( var l = 0; (l < 18); l++ )
 				{
-					var pocketavoidtoofar = 0;
-					var targetpotnickpath = 0;
+					var pocketpathhits = 0;
+					var potrejected = 0;
 					var balldirection = pockettargets[l].transform.position - allballs[i].transform.position;
 					var balldirectionnormalised = balldirection.normalized;
-					RaycastHit spherecasthome;
-					var pathcolliderismytarget = Physics.SphereCast( allballs[i].transform.position, 0.2f, balldirectionnormalised, out spherecasthome, balldirection.magnitude, lineLayerMask.value );
+					RaycastHit pockethit;
+					var pocketpathblocked = Physics.SphereCast( allballs[i].transform.position, 0.2f, balldirectionnormalised, out pockethit, balldirection.magnitude, lineLayerMask.value );
 					// A pocket counts only when nothing lies on lineLayerMask between ball and
 					// pocket. The loop below then widens the sweep from 0.16 to 0.26 radius; any
 					// hit rejects the pocket, leaving a margin beyond the first cast.
-					if( !pathcolliderismytarget )
+					if( !pocketpathblocked )
 					{
 						for( var f = 1; (f < 12); f++ )
 						{
 							RaycastHit hit;
-							var thispocketisneartho = Physics.SphereCast( allballs[i].transform.position, 0.15f + (f * 0.01f), balldirectionnormalised, out hit, balldirection.magnitude, lineLayerMask.value );
-							if( thispocketisneartho )
+							var widerpathhit = Physics.SphereCast( allballs[i].transform.position, 0.15f + (f * 0.01f), balldirectionnormalised, out hit, balldirection.magnitude, lineLayerMask.value );
+							if( widerpathhit )
 							{
-								pocketavoidtoofar++;
+								pocketpathhits++;
 							}
 						}
-						if( (pocketavoidtoofar == 0) )
+						if( (pocketpathhits == 0) )
 						{
 							var ghostballdirection = pockettargets[l].transform.position - allballs[i].transform.position;
 							var ghostballdirectionnormalised = ghostballdirection.normalized;
-							var noclockedpath = 0;
+							var ghostballgap = 0;
 							// Ghost ball position: the aim point sits 0.45 beyond the object ball,
 							// on the far side from the pocket. For example, with the pocket 2
 							// away, this places it 2.45 back from the pocket along the same line.
-							// noclockedpath is always 0 here.
-							var ghostballpos = pockettargets[l].transform.position - ( ghostballdirection.magnitude + ( 0.45f + noclockedpath ) ) * ghostballdirectionnormalised;
+							// ghostballgap is always 0 here.
+							var ghostballpos = pockettargets[l].transform.position - ( ghostballdirection.magnitude + ( 0.45f + ghostballgap ) ) * ghostballdirectionnormalised;
 							clearball1.transform.position = ghostballpos;
 							clearball1.GetComponent<Renderer>().enabled = true;
 							var ghostballdirection2 = ghostballpos - allballs[0].transform.position;
@@ -130,12 +130,12 @@ public partial class maincameracontrol : MonoBehaviour
 							// ball is more than 0.02 from the pocket.
 							if( ((l == 3) || (l == 4) || (l == 5) || (l == 12) || (l == 13) || (l == 14)) )
 							{
-								var badgoalcnt = Vector3.Angle( balldirection, new Vector3( 1, 0, 0) );
-								if( ((badgoalcnt < 30) || (badgoalcnt > 170)) )
+								var pocketangle = Vector3.Angle( balldirection, new Vector3( 1, 0, 0) );
+								if( ((pocketangle < 30) || (pocketangle > 170)) )
 								{
 									if( (balldirection.magnitude > 0.02f) )
 									{
-										targetpotnickpath = 1;
+										potrejected = 1;
 									}
 								}
 							}
@@ -143,10 +143,10 @@ public partial class maincameracontrol : MonoBehaviour
 							// is, the cut is behind the ball and the pot is rejected.
 							if( (Vector3.Distance( allballs[0].transform.position, ghostballpos ) > Vector3.Distance( allballs[0].transform.position, allballs[i].transform.position )) )
 							{
-								targetpotnickpath = 1;
+								potrejected = 1;
 							}
 							else{
-								var minipenaltypockettryavioding = 0;
+								var clearcasts = 0;
 								// Nine widening casts, with radius from 0.14 to 0.22, run from the
 								// cue ball to the ghost ball. The counter rises on a miss or on a
 								// hit of the target ball, and the pot is accepted only once it
@@ -155,24 +155,24 @@ public partial class maincameracontrol : MonoBehaviour
 								for( var p = 1; (p < 10); p++ )
 								{
 									RaycastHit hit;
-									var ghostballblocked = Physics.SphereCast( allballs[0].transform.position, 0.13f + (p * 0.01f), ghostballdirectionnormalised2, out hit, 400f, ballLayerMask.value );
-									if( ghostballblocked )
+									var ghostcasthit = Physics.SphereCast( allballs[0].transform.position, 0.13f + (p * 0.01f), ghostballdirectionnormalised2, out hit, 400f, ballLayerMask.value );
+									if( ghostcasthit )
 									{
 										if( (hit.collider.tag == allballs[i].GetComponent<Collider>().tag) )
 										{
-											minipenaltypockettryavioding++;
+											clearcasts++;
 											var ghostballangle = Vector3.Angle( ghostballdirection2, balldirection );
 											// A high point value shrinks the angle term sharply.
 											// With value 2 and a 40° cut, the score is 10 + 40/16
 											// = 12.5; with value 1 the same cut gives 50. The rule
 											// ballpointvalue[i] != 0 must hold, or the score
 											// becomes infinite and is never chosen.
-											var mycpupockettargetscore = 10 + Vector3.Angle( ghostballdirection2, balldirection ) / ( ballpointvalue[i] * ballpointvalue[i] * ballpointvalue[i] * ballpointvalue[i] );
+											var potscore = 10 + Vector3.Angle( ghostballdirection2, balldirection ) / ( ballpointvalue[i] * ballpointvalue[i] * ballpointvalue[i] * ballpointvalue[i] );
 											// The angle must stay below 84°, since thinner cuts
 											// are skipped.
-											if( ((ghostballangle < 84) && (mycpupockettargetscore < past150degcpupocket) && (targetpotnickpath == 0) && (minipenaltypockettryavioding > 8)) )
+											if( ((ghostballangle < 84) && (potscore < bestpotscore) && (potrejected == 0) && (clearcasts > 8)) )
 											{
-												past150degcpupocket = mycpupockettargetscore;
+												bestpotscore = potscore;
 												cpupocket = 1;
 												aimsphere.transform.position = pockettargets[l].transform.position;
 												powerdistancemulti = Vector3.Distance( ghostballpos, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, pockettargets[l].transform.position );
@@ -196,15 +196,15 @@ public partial class maincameracontrol : MonoBehaviour
 												// Keeps the highest ball index that has produced an
 												// accepted pot. This stays true even if a later,
 												// lower score came from a smaller index.
-												if( ((numpotavoid68 == 0) || (numpotavoid68 < i)) )
+												if( ((chosenball == 0) || (chosenball < i)) )
 												{
-													numpotavoid68 = i;
+													chosenball = i;
 												}
 											}
 										}
 									}
 									else{
-										minipenaltypockettryavioding++;
+										clearcasts++;
 									}
 								}
 							}
@@ -213,17 +213,17 @@ public partial class maincameracontrol : MonoBehaviour
 				}
 				// Reached only while no pot has been accepted yet, since every accepted score is
 				// under 175.
-				if( (past150degcpupocket > 175) )
+				if( (bestpotscore > 175) )
 				{
-					if( ( ( clearpath12 > 5 ) && ( Vector3.Distance( allballs[0].transform.position, allballs[i].transform.position ) < shootfivepintfromhere ) ) )
+					if( ( ( clearpath > 5 ) && ( Vector3.Distance( allballs[0].transform.position, allballs[i].transform.position ) < nearestcleardistance ) ) )
 					{
-						shootfivepintfromhere = Vector3.Distance( allballs[0].transform.position, allballs[i].transform.position );
+						nearestcleardistance = Vector3.Distance( allballs[0].transform.position, allballs[i].transform.position );
 						hitpointholderrotatex = UnityEngine.Random.Range( -8f, 36f );
 						cpuhitpointholder.transform.localRotation = Quaternion.Euler( hitpointholderrotatex, hitpointholderrotatey, 0 );
 						// Aims at the ball with the last random offset from the direct-line loop,
 						// rather than at its exact centre.
-						var plankspot = new Vector3(allballs[i].transform.position.x + errorcnt2, allballs[i].transform.position.y, allballs[i].transform.position.z + errorcnt1);
-						cpushottarget.transform.position = plankspot;
+						var jitteredaim = new Vector3(allballs[i].transform.position.x + jitterx, allballs[i].transform.position.y, allballs[i].transform.position.z + jitterz);
+						cpushottarget.transform.position = jitteredaim;
 						// The direct hit takes the default power, not that of an earlier ball's bank.
 						powerdistancemulti = 9;
 						if( (autocam == 1) )
@@ -231,16 +231,16 @@ public partial class maincameracontrol : MonoBehaviour
 							ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 						}
 						cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-						numpotavoid68 = i;
+						chosenball = i;
 					}
-					// The bank shot is tried only when no earlier ball set numpotavoid68. That
+					// The bank shot is tried only when no earlier ball set chosenball. That
 					// value stays 0 only while the chosen index is 0, which a legal ball never is.
-					if( (numpotavoid68 == 0) )
+					if( (chosenball == 0) )
 					{
 						{
-							var outofrail = new Vector3(0, 0, 0);
-							float outofrailnewangle;
-							if( (powertoshootfivepint > 4000) )
+							var railpoint = new Vector3(0, 0, 0);
+							float railratio;
+							if( (shortestbankdistance > 4000) )
 							{
 								// Only n values 0 to 3 do anything, one for each cushion: +X, -X,
 								// -Z and +Z at the maxxdistfordouble or maxzdistfordouble bounds.
@@ -256,48 +256,48 @@ public partial class maincameracontrol : MonoBehaviour
 											// their distance ratio to that cushion, halved. When
 											// the ratio passes 1, the roles of the two balls swap,
 											// so the factor stays at 1 or below.
-											outofrailnewangle = 1f * ( ( maxxdistfordouble - allballs[i].transform.position.x ) / ( maxxdistfordouble - allballs[0].transform.position.x ) );
-											outofrail = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z + ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
-											if( (outofrailnewangle > 1f) )
+											railratio = 1f * ( ( maxxdistfordouble - allballs[i].transform.position.x ) / ( maxxdistfordouble - allballs[0].transform.position.x ) );
+											railpoint = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z + ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = 1f * ( ( maxxdistfordouble - allballs[0].transform.position.x ) / ( maxxdistfordouble - allballs[i].transform.position.x ) );
-												outofrail = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z - ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
+												railratio = 1f * ( ( maxxdistfordouble - allballs[0].transform.position.x ) / ( maxxdistfordouble - allballs[i].transform.position.x ) );
+												railpoint = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z - ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
 											}
 										}
 										else{
-											outofrailnewangle = 1f * ( ( maxxdistfordouble - allballs[i].transform.position.x ) / ( maxxdistfordouble - allballs[0].transform.position.x ) );
-											outofrail = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z - ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
-											if( (outofrailnewangle > 1f) )
+											railratio = 1f * ( ( maxxdistfordouble - allballs[i].transform.position.x ) / ( maxxdistfordouble - allballs[0].transform.position.x ) );
+											railpoint = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z - ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = 1f * ( ( maxxdistfordouble - allballs[0].transform.position.x ) / ( maxxdistfordouble - allballs[i].transform.position.x ) );
-												outofrail = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z + ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
+												railratio = 1f * ( ( maxxdistfordouble - allballs[0].transform.position.x ) / ( maxxdistfordouble - allballs[i].transform.position.x ) );
+												railpoint = new Vector3(maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z + ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
 											}
 										}
-										var cagedincpu = 0;
+										var bankblocked = 0;
 										// Two casts of radius 0.19 and 0.22 check both legs, cue
 										// ball to cushion point and object ball to cushion point.
 										// The ball layer mask is used, so the object ball itself
 										// counts as a blocker on the first leg.
 										for( var o = 1; (o < 3); o++ )
 										{
-											var ghostballtest = outofrail - allballs[0].transform.position;
-											var ghostballtestnormalised = ghostballtest.normalized;
+											var cuelegtorail = railpoint - allballs[0].transform.position;
+											var cuelegtorailnormalised = cuelegtorail.normalized;
 											RaycastHit hit;
-											var outofrailpathhit = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised, out hit, ghostballtest.magnitude, ballLayerMask.value );
-											if( outofrailpathhit )
+											var cuelegblocked = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), cuelegtorailnormalised, out hit, cuelegtorail.magnitude, ballLayerMask.value );
+											if( cuelegblocked )
 											{
-												cagedincpu = 1;
+												bankblocked = 1;
 											}
-											var ghostballtest2 = outofrail - allballs[i].transform.position;
-											var ghostballtestnormalised2 = ghostballtest2.normalized;
+											var balllegtorail = railpoint - allballs[i].transform.position;
+											var balllegtorailnormalised = balllegtorail.normalized;
 											RaycastHit hit2;
-											var outofrailpathhit2 = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised2, out hit2, ghostballtest2.magnitude, ballLayerMask.value );
-											if( outofrailpathhit2 )
+											var balllegblocked = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), balllegtorailnormalised, out hit2, balllegtorail.magnitude, ballLayerMask.value );
+											if( balllegblocked )
 											{
-												cagedincpu = 1;
+												bankblocked = 1;
 											}
 										}
-										if( (cagedincpu == 1) )
+										if( (bankblocked == 1) )
 										{
 											// A blocked leg skips this cushion. The continue moves
 											// on to the next n.
@@ -307,17 +307,17 @@ public partial class maincameracontrol : MonoBehaviour
 											// The bank with the shortest object-ball leg wins.
 											// Power covers the full travel from cue ball to
 											// cushion and from cushion to ball.
-											if( (powertoshootfivepint > Vector3.Distance( allballs[i].transform.position, outofrail )) )
+											if( (shortestbankdistance > Vector3.Distance( allballs[i].transform.position, railpoint )) )
 											{
-												cpushottarget.transform.position = outofrail;
+												cpushottarget.transform.position = railpoint;
 												if( (autocam == 1) )
 												{
 													ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 												}
 												cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-												powertoshootfivepint = Vector3.Distance( allballs[i].transform.position, outofrail );
-												numpotavoid68 = i;
-												powerdistancemulti = Vector3.Distance( outofrail, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, outofrail );
+												shortestbankdistance = Vector3.Distance( allballs[i].transform.position, railpoint );
+												chosenball = i;
+												powerdistancemulti = Vector3.Distance( railpoint, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, railpoint );
 											}
 										}
 									}
@@ -325,59 +325,59 @@ public partial class maincameracontrol : MonoBehaviour
 									{
 										if( (allballs[i].transform.position.z < allballs[0].transform.position.z) )
 										{
-											outofrailnewangle = ( allballs[0].transform.position.x + maxxdistfordouble ) / ( allballs[i].transform.position.x + maxxdistfordouble );
-											outofrail = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z - ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[0].transform.position.x + maxxdistfordouble ) / ( allballs[i].transform.position.x + maxxdistfordouble );
+											railpoint = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z - ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[i].transform.position.x + maxxdistfordouble ) / ( allballs[0].transform.position.x + maxxdistfordouble );
-												outofrail = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z + ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
+												railratio = ( allballs[i].transform.position.x + maxxdistfordouble ) / ( allballs[0].transform.position.x + maxxdistfordouble );
+												railpoint = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z + ( ( allballs[0].transform.position.z - allballs[i].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
 											}
 										}
 										else{
-											outofrailnewangle = ( allballs[0].transform.position.x + maxxdistfordouble ) / ( allballs[i].transform.position.x + maxxdistfordouble );
-											outofrail = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z + ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[0].transform.position.x + maxxdistfordouble ) / ( allballs[i].transform.position.x + maxxdistfordouble );
+											railpoint = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[0].transform.position.z + ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[i].transform.position.x + maxxdistfordouble ) / ( allballs[0].transform.position.x + maxxdistfordouble );
-												outofrail = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z - ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( outofrailnewangle * 1 * 0.5f ) ));
+												railratio = ( allballs[i].transform.position.x + maxxdistfordouble ) / ( allballs[0].transform.position.x + maxxdistfordouble );
+												railpoint = new Vector3(-maxxdistfordouble, allballs[0].transform.position.y, allballs[i].transform.position.z - ( ( allballs[i].transform.position.z - allballs[0].transform.position.z ) * ( railratio * 1 * 0.5f ) ));
 											}
 										}
-										var cagedincpu2 = 0;
+										var bankblocked = 0;
 										for( var o = 1; (o < 3); o++ )
 										{
-											var ghostballtest = outofrail - allballs[0].transform.position;
-											var ghostballtestnormalised = ghostballtest.normalized;
+											var cuelegtorail = railpoint - allballs[0].transform.position;
+											var cuelegtorailnormalised = cuelegtorail.normalized;
 											RaycastHit hit;
-											var outofrailpathhit = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised, out hit, ghostballtest.magnitude, ballLayerMask.value );
-											if( outofrailpathhit )
+											var cuelegblocked = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), cuelegtorailnormalised, out hit, cuelegtorail.magnitude, ballLayerMask.value );
+											if( cuelegblocked )
 											{
-												cagedincpu2 = 1;
+												bankblocked = 1;
 											}
-											var ghostballtest2 = outofrail - allballs[i].transform.position;
-											var ghostballtestnormalised2 = ghostballtest2.normalized;
+											var balllegtorail = railpoint - allballs[i].transform.position;
+											var balllegtorailnormalised = balllegtorail.normalized;
 											RaycastHit hit2;
-											var outofrailpathhit2 = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised2, out hit2, ghostballtest2.magnitude, ballLayerMask.value );
-											if( outofrailpathhit2 )
+											var balllegblocked = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), balllegtorailnormalised, out hit2, balllegtorail.magnitude, ballLayerMask.value );
+											if( balllegblocked )
 											{
-												cagedincpu2 = 1;
+												bankblocked = 1;
 											}
 										}
-										if( (cagedincpu2 == 1) )
+										if( (bankblocked == 1) )
 										{
 											continue;
 										}
 										else{
-											if( (powertoshootfivepint > Vector3.Distance( allballs[i].transform.position, outofrail )) )
+											if( (shortestbankdistance > Vector3.Distance( allballs[i].transform.position, railpoint )) )
 											{
-												cpushottarget.transform.position = outofrail;
+												cpushottarget.transform.position = railpoint;
 												if( (autocam == 1) )
 												{
 													ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 												}
 												cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-												powertoshootfivepint = Vector3.Distance( allballs[i].transform.position, outofrail );
-												numpotavoid68 = i;
-												powerdistancemulti = Vector3.Distance( outofrail, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, outofrail );
+												shortestbankdistance = Vector3.Distance( allballs[i].transform.position, railpoint );
+												chosenball = i;
+												powerdistancemulti = Vector3.Distance( railpoint, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, railpoint );
 											}
 										}
 									}
@@ -385,59 +385,59 @@ public partial class maincameracontrol : MonoBehaviour
 									{
 										if( (allballs[i].transform.position.x < allballs[0].transform.position.x) )
 										{
-											outofrailnewangle = ( allballs[0].transform.position.z + maxzdistfordouble ) / ( allballs[i].transform.position.z + maxzdistfordouble );
-											outofrail = new Vector3(allballs[0].transform.position.x - ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[0].transform.position.z + maxzdistfordouble ) / ( allballs[i].transform.position.z + maxzdistfordouble );
+											railpoint = new Vector3(allballs[0].transform.position.x - ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[i].transform.position.z + maxzdistfordouble ) / ( allballs[0].transform.position.z + maxzdistfordouble );
-												outofrail = new Vector3(allballs[i].transform.position.x + ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
+												railratio = ( allballs[i].transform.position.z + maxzdistfordouble ) / ( allballs[0].transform.position.z + maxzdistfordouble );
+												railpoint = new Vector3(allballs[i].transform.position.x + ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
 											}
 										}
 										else{
-											outofrailnewangle = ( allballs[i].transform.position.z + maxzdistfordouble ) / ( allballs[0].transform.position.z + maxzdistfordouble );
-											outofrail = new Vector3(allballs[i].transform.position.x - ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[i].transform.position.z + maxzdistfordouble ) / ( allballs[0].transform.position.z + maxzdistfordouble );
+											railpoint = new Vector3(allballs[i].transform.position.x - ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[0].transform.position.z + maxzdistfordouble ) / ( allballs[i].transform.position.z + maxzdistfordouble );
-												outofrail = new Vector3(allballs[0].transform.position.x + ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
+												railratio = ( allballs[0].transform.position.z + maxzdistfordouble ) / ( allballs[i].transform.position.z + maxzdistfordouble );
+												railpoint = new Vector3(allballs[0].transform.position.x + ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, -maxzdistfordouble);
 											}
 										}
-										var cagedincpu3 = 0;
+										var bankblocked = 0;
 										for( var o = 1; (o < 3); o++ )
 										{
-											var ghostballtest = outofrail - allballs[0].transform.position;
-											var ghostballtestnormalised = ghostballtest.normalized;
+											var cuelegtorail = railpoint - allballs[0].transform.position;
+											var cuelegtorailnormalised = cuelegtorail.normalized;
 											RaycastHit hit;
-											var outofrailpathhit = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised, out hit, ghostballtest.magnitude, ballLayerMask.value );
-											if( outofrailpathhit )
+											var cuelegblocked = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), cuelegtorailnormalised, out hit, cuelegtorail.magnitude, ballLayerMask.value );
+											if( cuelegblocked )
 											{
-												cagedincpu3 = 1;
+												bankblocked = 1;
 											}
-											var ghostballtest2 = outofrail - allballs[i].transform.position;
-											var ghostballtestnormalised2 = ghostballtest2.normalized;
+											var balllegtorail = railpoint - allballs[i].transform.position;
+											var balllegtorailnormalised = balllegtorail.normalized;
 											RaycastHit hit2;
-											var outofrailpathhit2 = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised2, out hit2, ghostballtest2.magnitude, ballLayerMask.value );
-											if( outofrailpathhit2 )
+											var balllegblocked = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), balllegtorailnormalised, out hit2, balllegtorail.magnitude, ballLayerMask.value );
+											if( balllegblocked )
 											{
-												cagedincpu3 = 1;
+												bankblocked = 1;
 											}
 										}
-										if( (cagedincpu3 == 1) )
+										if( (bankblocked == 1) )
 										{
 											continue;
 										}
 										else{
-											if( (powertoshootfivepint > Vector3.Distance( allballs[i].transform.position, outofrail )) )
+											if( (shortestbankdistance > Vector3.Distance( allballs[i].transform.position, railpoint )) )
 											{
-												cpushottarget.transform.position = outofrail;
+												cpushottarget.transform.position = railpoint;
 												if( (autocam == 1) )
 												{
 													ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 												}
 												cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-												powertoshootfivepint = Vector3.Distance( allballs[i].transform.position, outofrail );
-												numpotavoid68 = i;
-												powerdistancemulti = Vector3.Distance( outofrail, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, outofrail );
+												shortestbankdistance = Vector3.Distance( allballs[i].transform.position, railpoint );
+												chosenball = i;
+												powerdistancemulti = Vector3.Distance( railpoint, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, railpoint );
 											}
 										}
 									}
@@ -445,59 +445,59 @@ public partial class maincameracontrol : MonoBehaviour
 									{
 										if( (allballs[i].transform.position.x < allballs[0].transform.position.x) )
 										{
-											outofrailnewangle = ( allballs[0].transform.position.z - maxzdistfordouble ) / ( allballs[i].transform.position.z - maxzdistfordouble );
-											outofrail = new Vector3(allballs[0].transform.position.x - ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[0].transform.position.z - maxzdistfordouble ) / ( allballs[i].transform.position.z - maxzdistfordouble );
+											railpoint = new Vector3(allballs[0].transform.position.x - ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[i].transform.position.z - maxzdistfordouble ) / ( allballs[0].transform.position.z - maxzdistfordouble );
-												outofrail = new Vector3(allballs[i].transform.position.x + ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
+												railratio = ( allballs[i].transform.position.z - maxzdistfordouble ) / ( allballs[0].transform.position.z - maxzdistfordouble );
+												railpoint = new Vector3(allballs[i].transform.position.x + ( ( allballs[0].transform.position.x - allballs[i].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
 											}
 										}
 										else{
-											outofrailnewangle = ( allballs[i].transform.position.z - maxzdistfordouble ) / ( allballs[0].transform.position.z - maxzdistfordouble );
-											outofrail = new Vector3(allballs[i].transform.position.x - ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
-											if( (outofrailnewangle > 1f) )
+											railratio = ( allballs[i].transform.position.z - maxzdistfordouble ) / ( allballs[0].transform.position.z - maxzdistfordouble );
+											railpoint = new Vector3(allballs[i].transform.position.x - ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
+											if( (railratio > 1f) )
 											{
-												outofrailnewangle = ( allballs[0].transform.position.z - maxzdistfordouble ) / ( allballs[i].transform.position.z - maxzdistfordouble );
-												outofrail = new Vector3(allballs[0].transform.position.x + ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( outofrailnewangle * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
+												railratio = ( allballs[0].transform.position.z - maxzdistfordouble ) / ( allballs[i].transform.position.z - maxzdistfordouble );
+												railpoint = new Vector3(allballs[0].transform.position.x + ( ( allballs[i].transform.position.x - allballs[0].transform.position.x ) * ( railratio * 1 * 0.5f ) ), allballs[0].transform.position.y, maxzdistfordouble);
 											}
 										}
-										var cagedincpu4 = 0;
+										var bankblocked = 0;
 										for( var o = 1; (o < 3); o++ )
 										{
-											var ghostballtest = outofrail - allballs[0].transform.position;
-											var ghostballtestnormalised = ghostballtest.normalized;
+											var cuelegtorail = railpoint - allballs[0].transform.position;
+											var cuelegtorailnormalised = cuelegtorail.normalized;
 											RaycastHit hit;
-											var outofrailpathhit = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised, out hit, ghostballtest.magnitude, ballLayerMask.value );
-											if( outofrailpathhit )
+											var cuelegblocked = Physics.SphereCast( allballs[0].transform.position, 0.16f + (o * 0.03f), cuelegtorailnormalised, out hit, cuelegtorail.magnitude, ballLayerMask.value );
+											if( cuelegblocked )
 											{
-												cagedincpu4 = 1;
+												bankblocked = 1;
 											}
-											var ghostballtest2 = outofrail - allballs[i].transform.position;
-											var ghostballtestnormalised2 = ghostballtest2.normalized;
+											var balllegtorail = railpoint - allballs[i].transform.position;
+											var balllegtorailnormalised = balllegtorail.normalized;
 											RaycastHit hit2;
-											var outofrailpathhit2 = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), ghostballtestnormalised2, out hit2, ghostballtest2.magnitude, ballLayerMask.value );
-											if( outofrailpathhit2 )
+											var balllegblocked = Physics.SphereCast( allballs[i].transform.position, 0.16f + (o * 0.03f), balllegtorailnormalised, out hit2, balllegtorail.magnitude, ballLayerMask.value );
+											if( balllegblocked )
 											{
-												cagedincpu4 = 1;
+												bankblocked = 1;
 											}
 										}
-										if( (cagedincpu4 == 1) )
+										if( (bankblocked == 1) )
 										{
 											continue;
 										}
 										else{
-											if( (powertoshootfivepint > Vector3.Distance( allballs[i].transform.position, outofrail )) )
+											if( (shortestbankdistance > Vector3.Distance( allballs[i].transform.position, railpoint )) )
 											{
-												cpushottarget.transform.position = outofrail;
+												cpushottarget.transform.position = railpoint;
 												if( (autocam == 1) )
 												{
 													ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 												}
 												cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-												powertoshootfivepint = Vector3.Distance( allballs[i].transform.position, outofrail );
-												numpotavoid68 = i;
-												powerdistancemulti = Vector3.Distance( outofrail, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, outofrail );
+												shortestbankdistance = Vector3.Distance( allballs[i].transform.position, railpoint );
+												chosenball = i;
+												powerdistancemulti = Vector3.Distance( railpoint, allballs[0].transform.position ) + Vector3.Distance( allballs[i].transform.position, railpoint );
 											}
 										}
 									}
@@ -505,21 +505,21 @@ public partial class maincameracontrol : MonoBehaviour
 							}
 							// No bank was found, so the cue ball is aimed straight at this ball,
 							// using the last jitter offsets.
-							if( (powertoshootfivepint > 4000) )
+							if( (shortestbankdistance > 4000) )
 							{
-								if( (numpotavoid68 == 0) )
+								if( (chosenball == 0) )
 								{
 									{
 										hitpointholderrotatex = UnityEngine.Random.Range( -8f, 36f );
 										cpuhitpointholder.transform.localRotation = Quaternion.Euler( hitpointholderrotatex, hitpointholderrotatey, 0 );
-										var cagedinhit = new Vector3(allballs[i].transform.position.x + errorcnt2, allballs[i].transform.position.y, allballs[i].transform.position.z + errorcnt1);
-										cpushottarget.transform.position = cagedinhit;
+										var jitteredaim = new Vector3(allballs[i].transform.position.x + jitterx, allballs[i].transform.position.y, allballs[i].transform.position.z + jitterz);
+										cpushottarget.transform.position = jitteredaim;
 										if( (autocam == 1) )
 										{
 											ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 										}
 										cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
-										numpotavoid68 = i;
+										chosenball = i;
 									}
 								}
 							}
@@ -535,17 +535,17 @@ public partial class maincameracontrol : MonoBehaviour
 			shotsattempted++;
 		}
 		// The legal lists are cut down to the chosen colour, and it is announced through
-		// Setballcolour. If nothing was chosen, numpotavoid68 is 0 and every entry is cleared
+		// Setballcolour. If nothing was chosen, chosenball is 0 and every entry is cleared
 		// without a colour being set.
 		if( ((gametype == 3) && (nextshotisred == 0)) )
 		{
 			for( var q = 1; (q < 22); q++ )
 			{
-				if( (q == numpotavoid68) )
+				if( (q == chosenball) )
 				{
 					legalballstohit[q] = q;
 					legalballstopot[q] = q;
-					chosencolour = numpotavoid68;
+					chosencolour = chosenball;
 					Setballcolour(chosencolour);
 				}
 				else{
@@ -562,7 +562,7 @@ public partial class maincameracontrol : MonoBehaviour
 			var distwhite13 = Vector3.Distance( allballs[0].transform.position, allballs[13].transform.position );
 			if( ( distwhite3 < distwhite13 ))
 			{
-				cpushottarget.transform.position = new Vector3(allballs[3].transform.position.x + errorcnt2, allballs[3].transform.position.y, allballs[3].transform.position.z + errorcnt1);
+				cpushottarget.transform.position = new Vector3(allballs[3].transform.position.x + jitterx, allballs[3].transform.position.y, allballs[3].transform.position.z + jitterz);
 				if( (autocam == 1) )
 				{
 					ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
@@ -570,7 +570,7 @@ public partial class maincameracontrol : MonoBehaviour
 				cpuballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
 			}
 			else{
-				cpushottarget.transform.position = new Vector3(allballs[13].transform.position.x + errorcnt2, allballs[13].transform.position.y, allballs[13].transform.position.z + errorcnt1);
+				cpushottarget.transform.position = new Vector3(allballs[13].transform.position.x + jitterx, allballs[13].transform.position.y, allballs[13].transform.position.z + jitterz);
 				if( (autocam == 1) )
 				{
 					ballfollowerswivel.GetComponent<looakatsmooth>().targetsw = cpushottarget.transform;
