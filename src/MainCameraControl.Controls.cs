@@ -18,9 +18,9 @@ public partial class maincameracontrol : MonoBehaviour
 		else
 		{
 			pausecanvas[currentpausecanvas].enabled = true;
-			var evtSys2 = GameObject.Find("EventSystem");
-			evtSys2.GetComponent<EventSystem>().sendNavigationEvents=true;
-			evtSys2.GetComponent<EventSystem>().SetSelectedGameObject(pausefirstobject[currentpausecanvas]);
+			var evtSys = GameObject.Find("EventSystem");
+			evtSys.GetComponent<EventSystem>().sendNavigationEvents=true;
+			evtSys.GetComponent<EventSystem>().SetSelectedGameObject(pausefirstobject[currentpausecanvas]);
 			// Loads the current settings into the controls each time the menu opens.
 			sensitivityslider[currentpausecanvas].value = usersensitivity;
 			deadzoneslider[currentpausecanvas].value = userdeadzone;

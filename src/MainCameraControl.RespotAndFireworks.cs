@@ -117,9 +117,9 @@ public partial class maincameracontrol : MonoBehaviour
         allballs[theball].GetComponent<Rigidbody>().isKinematic = true;
         allballs[theball].GetComponent<Rigidbody>().freezeRotation = true;
         allballs[theball].GetComponent<Rigidbody>().detectCollisions = false;
-        var bisok = 0;
-        var noiis16 = 0;
-        // The ball first tries its own original spot. bisok holds the chosen ball index, and 0
+        var chosenspot = 0;
+        var freespot = 0;
+        // The ball first tries its own original spot. chosenspot holds the chosen ball index, and 0
         // means no spot has been found yet.
         allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[theball].GetComponent<ballslowdown>().originalpos;
         var wiggleroom = .2f;
@@ -131,85 +131,85 @@ public partial class maincameracontrol : MonoBehaviour
             };
         };
         if (safetodrop == 1) {
-            bisok = theball;
+            chosenspot = theball;
         };
-        noiis16 = 0;
-        if (bisok == 0) {
+        freespot = 0;
+        if (chosenspot == 0) {
             // Spots 16 to 21 are tried in turn by moving the ball onto each ball's original
             // position and testing clearance there.
-            for (var yelloworgreen = 16; yelloworgreen < 22; yelloworgreen++) {
-                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[yelloworgreen].GetComponent<ballslowdown>().originalpos;
-                var safetodropt = 1;
-                for (var tt = 0; tt < totalnumberofballs; tt++) {
-                    var thedistt = Vector3.Distance(allballs[theball].position, allballs[tt].position);
-                    if ((thedistt < safedisttodrop) && (tt != theball)) {
-                        safetodropt = 0;
+            for (var spot = 16; spot < 22; spot++) {
+                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[spot].GetComponent<ballslowdown>().originalpos;
+                var spotissafe = 1;
+                for (var t = 0; t < totalnumberofballs; t++) {
+                    var thedist = Vector3.Distance(allballs[theball].position, allballs[t].position);
+                    if ((thedist < safedisttodrop) && (t != theball)) {
+                        spotissafe = 0;
                     };
                 };
-                if (safetodropt == 1) {
+                if (spotissafe == 1) {
                     // Among free spots below theball, the highest index wins. For example, with
                     // theball 19 and spots 16, 17 and 18 free, the ball goes to spot 18.
-                    if ((yelloworgreen < theball) && (yelloworgreen > noiis16)) {
-                        noiis16 = yelloworgreen;
-                        bisok = yelloworgreen;
-                    } else if ((yelloworgreen < theball) && (noiis16 == 0)) {
-                        noiis16 = yelloworgreen;
-                        bisok = yelloworgreen;
+                    if ((spot < theball) && (spot > freespot)) {
+                        freespot = spot;
+                        chosenspot = spot;
+                    } else if ((spot < theball) && (freespot == 0)) {
+                        freespot = spot;
+                        chosenspot = spot;
                     };
                 };
             };
-            if (bisok > 0) {
-                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[bisok].GetComponent<ballslowdown>().originalpos;
+            if (chosenspot > 0) {
+                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[chosenspot].GetComponent<ballslowdown>().originalpos;
             };
         };
-        noiis16 = 0;
+        freespot = 0;
         // The second pass runs only when no lower spot was free. It takes any free spot from 16 to
         // 21, and the last free one in the loop wins.
-        if (bisok == 0) {
-            for (var yelloworgreena = 16; yelloworgreena < 22; yelloworgreena++)
+        if (chosenspot == 0) {
+            for (var spot = 16; spot < 22; spot++)
             {
-                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[yelloworgreena].GetComponent<ballslowdown>().originalpos;
-                var safetodropta = 1;
-                for (var ttu = 0; ttu < totalnumberofballs; ttu++)
+                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[spot].GetComponent<ballslowdown>().originalpos;
+                var spotissafe = 1;
+                for (var t = 0; t < totalnumberofballs; t++)
                 {
-                    var thedistta = Vector3.Distance(allballs[theball].position, allballs[ttu].position);
-                    if ((thedistta < safedisttodrop) && (ttu != theball))
+                    var thedist = Vector3.Distance(allballs[theball].position, allballs[t].position);
+                    if ((thedist < safedisttodrop) && (t != theball))
                     {
-                        safetodropta = 0;
+                        spotissafe = 0;
                     };
                 };
-                if (safetodropta == 1) {
-                    noiis16 = yelloworgreena;
-                    bisok = yelloworgreena;
+                if (spotissafe == 1) {
+                    freespot = spot;
+                    chosenspot = spot;
                 };
             };
-            if (bisok > 0) {
-                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[bisok].GetComponent<ballslowdown>().originalpos;
+            if (chosenspot > 0) {
+                allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[chosenspot].GetComponent<ballslowdown>().originalpos;
             };
         };
-        if (bisok == 0) {
+        if (chosenspot == 0) {
             allballs[theball].GetComponent<Rigidbody>().transform.position = allballs[theball].GetComponent<ballslowdown>().originalpos;
-            var popdown = 0;
-            var po = wiggleroom;
-            while (popdown == 0) {
-                var thedistv = 1;
+            var placed = 0;
+            var step = wiggleroom;
+            while (placed == 0) {
+                var spotissafe = 1;
                 for (var o = 0; o < totalnumberofballs; o++) {
                     var thedist = Vector3.Distance(allballs[theball].position, allballs[o].position);
                     if ((thedist < safedisttodrop) && (o != theball)) {
-                        thedistv = 0;
+                        spotissafe = 0;
                     };
                 };
-                if (thedistv == 1) {
-                    popdown = 1;
+                if (spotissafe == 1) {
+                    placed = 1;
                 } else {
                     if ((allballs[theball].GetComponent<Rigidbody>().transform.position.x>maxxdisttodrop-0.2f) || (allballs[theball].GetComponent<Rigidbody>().transform.position.x < (-maxxdisttodrop+0.2f))) 
                     {
-                        po = -po;
+                        step = -step;
                     };
                     // Steps the ball along x by 0.2 per pass, reversing direction within 0.2 of
                     // either x limit. Only x changes, so z and height stay on the ball's own spot
                     // line.
-                    allballs[theball].GetComponent<Rigidbody>().transform.position = new Vector3(allballs[theball].GetComponent<Rigidbody>().transform.position.x + po, allballs[theball].GetComponent<Rigidbody>().transform.position.y,allballs[theball].GetComponent<Rigidbody>().transform.position.z);
+                    allballs[theball].GetComponent<Rigidbody>().transform.position = new Vector3(allballs[theball].GetComponent<Rigidbody>().transform.position.x + step, allballs[theball].GetComponent<Rigidbody>().transform.position.y,allballs[theball].GetComponent<Rigidbody>().transform.position.z);
                 };
             };
         };
@@ -230,23 +230,23 @@ public partial class maincameracontrol : MonoBehaviour
 
     public virtual void loopfireworks () {
         for (var fwo = 0; fwo < 6; fwo++) {
-            var em1 = newfireworks[fwo].emission;
-            em1.enabled = true;
-            em1.type = ParticleSystemEmissionType.Time;
+            var emission = newfireworks[fwo].emission;
+            emission.enabled = true;
+            emission.type = ParticleSystemEmissionType.Time;
             // Each of the six systems is offset by 0.41666666 seconds, about 2.5/6, so their
             // 100-particle bursts are spread evenly across each 2.5-second gap.
-            em1.SetBursts(new ParticleSystem.Burst[]{ new ParticleSystem.Burst(0+fwo*0.41666666f,100), new ParticleSystem.Burst(2.5f+fwo*0.41666666f,100) } );
+            emission.SetBursts(new ParticleSystem.Burst[]{ new ParticleSystem.Burst(0+fwo*0.41666666f,100), new ParticleSystem.Burst(2.5f+fwo*0.41666666f,100) } );
         };
     }
 
     public virtual void stopallfireworks () {
         for (var fwo = 0; fwo < 6; fwo++) {
-            var em1 = newfireworks[fwo].emission;
-            em1.enabled = true;
-            em1.type = ParticleSystemEmissionType.Time;
+            var emission = newfireworks[fwo].emission;
+            emission.enabled = true;
+            emission.type = ParticleSystemEmissionType.Time;
             // Keeps the same burst timing but sets each count to 0, so emission stays enabled yet
             // nothing is shot.
-            em1.SetBursts(new ParticleSystem.Burst[]{ new ParticleSystem.Burst(0+fwo*0.41666666f,0), new ParticleSystem.Burst(2.5f+fwo*0.41666666f,0) } );
+            emission.SetBursts(new ParticleSystem.Burst[]{ new ParticleSystem.Burst(0+fwo*0.41666666f,0), new ParticleSystem.Burst(2.5f+fwo*0.41666666f,0) } );
         };
     }
 
@@ -260,11 +260,11 @@ public partial class maincameracontrol : MonoBehaviour
             // Only systems flagged by pfireworks are reset. Clearing the flag makes a second call
             // do nothing.
             if (fireworksareon[fwo] > 0) {
-                var em1init = newfireworks[fwo].emission.rate;
-                em1init.constantMin = 0.0f;
-                em1init.constantMax = 0.0f;
-                var em1 = newfireworks[fwo].emission;
-                em1.rate = em1init;
+                var rate = newfireworks[fwo].emission.rate;
+                rate.constantMin = 0.0f;
+                rate.constantMax = 0.0f;
+                var emission = newfireworks[fwo].emission;
+                emission.rate = rate;
                 fireworksareon[fwo] = 0;
             };
         };
@@ -275,11 +275,11 @@ public partial class maincameracontrol : MonoBehaviour
     /// later, which gives a short spurt of about 200 particles.
     /// </summary>
     public virtual void pfireworks (Int32 pkt) {
-        var em1init = newfireworks[pkt].emission.rate;
-        em1init.constantMin = 2000.0f;
-        em1init.constantMax = 2000.0f;
-        var em1 = newfireworks[pkt].emission;
-        em1.rate = em1init;
+        var rate = newfireworks[pkt].emission.rate;
+        rate.constantMin = 2000.0f;
+        rate.constantMax = 2000.0f;
+        var emission = newfireworks[pkt].emission;
+        emission.rate = rate;
         fireworksareon[pkt] = 1;
         Invoke("stopfireworks", 0.1f);
     }

@@ -512,38 +512,38 @@ public partial class maincameracontrol : MonoBehaviour
 			// 50 marks "no sprite for this ball"; any ball number outside the ranges below for the
 			// current game type leaves it at 50, and the newest slot then keeps its old sprite
 			// even though the row has shifted and the count has grown.
-			int index2 = 50;
+			int spriteindex = 50;
 			if (this.gametype == 0 && bnum > 0 && bnum < 10)
 			{
 				// Balls 1 to 9 map to sprites 7 to 15, e.g. ball 3 uses ballimages[9].
-				index2 = bnum + 6;
+				spriteindex = bnum + 6;
 			}
 			if (this.gametype == 1 && bnum > 0 && bnum < 16)
 			{
 				if (bnum < 10)
 				{
-					index2 = bnum + 6;
+					spriteindex = bnum + 6;
 				}
 				else
 				{
 					// Balls 10 to 15 skip ahead to sprites 21 to 26, e.g. ball 12 uses
 					// ballimages[23], so sprites 16 to 20 are never used by this game type; slot
 					// 20 is the blank sprite that clearsmallballs relies on.
-					index2 = bnum + 11;
+					spriteindex = bnum + 11;
 				}
 			}
 			if (this.gametype == 2 && bnum > 0 && bnum < 16)
 			{
 				// Ball 8 shows sprite 14, balls 1 to 7 share sprite 0 and balls 9 to 15 share
 				// sprite 1, so only the group is shown and not the ball number.
-				index2 = 14;
+				spriteindex = 14;
 				if (bnum < 8)
 				{
-					index2 = 0;
+					spriteindex = 0;
 				}
 				if (bnum > 8)
 				{
-					index2 = 1;
+					spriteindex = 1;
 				}
 			}
 			if (this.gametype == 3 && bnum > 0 && bnum < 22)
@@ -552,23 +552,23 @@ public partial class maincameracontrol : MonoBehaviour
 				{
 					// Ball numbers 1 to 15 all share sprite 0, and 16 to 21 map to sprites 1 to 6,
 					// e.g. ball 18 uses ballimages[3].
-					index2 = 0;
+					spriteindex = 0;
 				}
 				else
 				{
-					index2 = bnum - 15;
+					spriteindex = bnum - 15;
 				}
 			}
-			if (index2 < 50)
+			if (spriteindex < 50)
 			{
 				if (this.currentplayer == 0)
 				{
-					this.p1smallballimages[0].overrideSprite = this.ballimages[index2];
+					this.p1smallballimages[0].overrideSprite = this.ballimages[spriteindex];
 					this.p1smallballimages[0].transform.localScale = this.p1smallballtargetscale;
 				}
 				else
 				{
-					this.p2smallballimages[0].overrideSprite = this.ballimages[index2];
+					this.p2smallballimages[0].overrideSprite = this.ballimages[spriteindex];
 					this.p2smallballimages[0].transform.localScale = this.p1smallballtargetscale;
 				}
 			}

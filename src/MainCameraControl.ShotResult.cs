@@ -316,16 +316,16 @@ public partial class maincameracontrol : MonoBehaviour
 			}
 			else
 			{
-				int firsthitisLegal2;//check for foul - first ball hit
-				firsthitisLegal2 = 0;
+				int firsthitisLegal;//check for foul - first ball hit
+				firsthitisLegal = 0;
 				for (int h = 0; h < legalballstohit.Length; h++)
 				{
 					if (legalballstohit[h] == firstballhit)
 					{
-						firsthitisLegal2 = 1;
+						firsthitisLegal = 1;
 					}
 				}
-				if (firsthitisLegal2 == 0)
+				if (firsthitisLegal == 0)
 				{
 					// While a free shot is active, hitting the wrong ball first is not counted as
 					// a foul.
@@ -337,19 +337,19 @@ public partial class maincameracontrol : MonoBehaviour
 				}
 			}
 			
-			int fullgamewon2;
-			fullgamewon2 = 0;
+			int fullgamewon;
+			fullgamewon = 0;
 			for (int k = 0; k < ballspotted.Length; k++)//work out what balls have been potted and what the foul bools are
 			{
 				if (ballspotted[k] == 1)
 				{
-					int legalpot2;
-					legalpot2 = 0;
+					int legalpot;
+					legalpot = 0;
 					for (int l = 0; l < legalballstopot.Length; l++)
 					{
 						if (legalballstopot[l] == k)
 						{
-							legalpot2 = 1;
+							legalpot = 1;
 							ballspotted[k] = 2;
 							changecurrentplayer = 0;
 							addsmallball(k);
@@ -406,7 +406,7 @@ public partial class maincameracontrol : MonoBehaviour
 							{
 							//game is won.
 								gameiswon = 1;
-								fullgamewon2 = 0;
+								fullgamewon = 0;
 								wonthisframe = currentplayer + 1;
 							}
 						}
@@ -416,7 +416,7 @@ public partial class maincameracontrol : MonoBehaviour
 							// treated as a loss.
 							if (gameiswon != 1)//8 ball was potted
 							{
-								fullgamewon2 = 1;
+								fullgamewon = 1;
 								ballspotted[k] = 0;
 							}
 							else 
@@ -425,7 +425,7 @@ public partial class maincameracontrol : MonoBehaviour
 							}
 						}
 					}
-					if (legalpot2 == 0)
+					if (legalpot == 0)
 					{
 						if (p1freeshots < 1)
 						{
@@ -440,45 +440,45 @@ public partial class maincameracontrol : MonoBehaviour
 
 			}
 
-			if (fullgamewon2 == 1)
+			if (fullgamewon == 1)
 			{
 				allballs[8].GetComponent<Rigidbody>().isKinematic = true;
 				allballs[8].GetComponent<Rigidbody>().freezeRotation = true;
 				allballs[8].GetComponent<Rigidbody>().detectCollisions = false;
 				allballs[8].GetComponent<Rigidbody>().transform.position = allballs[1].GetComponent<ballslowdown>().originalpos;
 				
-				int foundspot2 = 0;
-				float d2 = 0.2f;
-				while(foundspot2 == 0)
+				int foundspot = 0;
+				float d = 0.2f;
+				while(foundspot == 0)
 				{
-					int allballsclear2;
-					allballsclear2 = 1;
+					int allballsclear;
+					allballsclear = 1;
 					// Here every index is checked and the 8 ball itself is skipped, because its
 					// distance to itself is zero.
 					for (int e = 0; e < totalnumberofballs; e++)
 					{
-						float disttocue2 = Vector3.Distance(allballs[8].position, allballs[e].position);
-						if (disttocue2 < safedisttodrop)
+						float disttocue = Vector3.Distance(allballs[8].position, allballs[e].position);
+						if (disttocue < safedisttodrop)
 						{	
 							if (e != 8)
 							{		
-								allballsclear2 = 0;
+								allballsclear = 0;
 							}
 						}
 					}
 					  
-					if (allballsclear2 == 1)
+					if (allballsclear == 1)
 					{
-						foundspot2 = 1;
+						foundspot = 1;
 						break;
 					}
 					else
 					{
 						if (allballs[8].GetComponent<Rigidbody>().transform.position.x > maxxdisttodrop - 0.2f || allballs[8].GetComponent<Rigidbody>().transform.position.x < -maxxdisttodrop + 0.2f)
 						{
-							d2 = -d2;
+							d = -d;
 						}
-						allballs[8].GetComponent<Rigidbody>().transform.position = new Vector3(allballs[8].GetComponent<Rigidbody>().transform.position.x + d2, allballs[8].GetComponent<Rigidbody>().transform.position.y, allballs[8].GetComponent<Rigidbody>().transform.position.z);
+						allballs[8].GetComponent<Rigidbody>().transform.position = new Vector3(allballs[8].GetComponent<Rigidbody>().transform.position.x + d, allballs[8].GetComponent<Rigidbody>().transform.position.y, allballs[8].GetComponent<Rigidbody>().transform.position.z);
 			
 					}
 				}
@@ -566,16 +566,16 @@ public partial class maincameracontrol : MonoBehaviour
 			}
 			else
 			{
-				int firsthitisLegal3;//check for foul - first ball hit
-				firsthitisLegal3 = 0;
+				int firsthitisLegal;//check for foul - first ball hit
+				firsthitisLegal = 0;
 				for (int q = 0; q < legalballstohit.Length; q++)
 				{
 					if (legalballstohit[q] == firstballhit)
 					{
-						firsthitisLegal3 = 1;
+						firsthitisLegal = 1;
 					}
 				}
-				if (firsthitisLegal3 == 0)
+				if (firsthitisLegal == 0)
 				{
 					currentisfoul = 1;
 					foultext[usingvr].text = "FOUL - Illegal ball hit first";
@@ -592,8 +592,8 @@ public partial class maincameracontrol : MonoBehaviour
 			{
 				if (ballspotted[r] == 1)
 				{
-					int legalpot3;
-					legalpot3 = 0;
+					int legalpot;
+					legalpot = 0;
 					for (int s = 0; s < legalballstopot.Length; s++)
 					{
 						// A legal pot only counts when no foul has already been found. Because of
@@ -601,7 +601,7 @@ public partial class maincameracontrol : MonoBehaviour
 						// has fouled.
 						if (legalballstopot[s] == r && currentisfoul == 0)
 						{
-							legalpot3 = 1;
+							legalpot = 1;
 							ballspotted[r] = 2;
 							changecurrentplayer = 0;
 							addsmallball(r);
@@ -627,7 +627,7 @@ public partial class maincameracontrol : MonoBehaviour
 							}
 						}
 					}
-					if (legalpot3 == 0)
+					if (legalpot == 0)
 					{
 						currentisfoul = 1;
 						foultext[usingvr].text = "FOUL - Illegal ball potted";
@@ -1138,13 +1138,13 @@ public partial class maincameracontrol : MonoBehaviour
 		}
 		else
 		{
-			Material[] cueshafts1 = poolshafts[1].materials;
-			cueshafts1[0] = poolshaftmaterials[poolcuetypes[currentplayer]];
-			poolshafts[1].materials = cueshafts1;
+			Material[] cueshafts = poolshafts[1].materials;
+			cueshafts[0] = poolshaftmaterials[poolcuetypes[currentplayer]];
+			poolshafts[1].materials = cueshafts;
 
-			Material[] cuemiddles1 = poolmiddles[1].materials;
-			cuemiddles1[0] = poolmiddlematerials[poolmiddletypes[currentplayer]];
-			poolmiddles[1].materials = cuemiddles1;
+			Material[] cuemiddles = poolmiddles[1].materials;
+			cuemiddles[0] = poolmiddlematerials[poolmiddletypes[currentplayer]];
+			poolmiddles[1].materials = cuemiddles;
 		}
 	}	
 }

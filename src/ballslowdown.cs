@@ -278,7 +278,7 @@ public class ballslowdown : MonoBehaviour {
 	/// Restarting the countdown at zero and restoring the base drag lets the next shot begin
 	/// unslowed.
 	/// </summary>
-	void Readyforshot (float damage) {
+	void Readyforshot (float needless) {
 		
 		ballcountdown = 0;
 		GetComponent<Rigidbody>().angularDrag = initialdrag;

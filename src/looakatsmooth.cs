@@ -20,7 +20,7 @@ public class looakatsmooth : MonoBehaviour {
 	/// The parameter is unused; it allows a one-argument SendMessage to snap straight to the
 	/// target.
 	/// </summary>
-	void Instantmove (float damage) {
+	void Instantmove (float needless) {
 		transform.LookAt(targetsw);
 	}
 	

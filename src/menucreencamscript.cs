@@ -826,29 +826,29 @@ public class menucreencamscript : MonoBehaviour {
 			
 
 		
-		var lo = 0;
+		var cueindex = 0;
 		// Two cues are set, first P1 and then P2, with the P2 indices swapped in after the first
 		// pass.
-		while(lo<2){
+		while(cueindex<2){
 				
-				Material[] poo70 =poolshafts[lo].materials;
+				Material[] shaftmaterials =poolshafts[cueindex].materials;
 				// Unity's materials property returns a copy, so the array is edited and then
 				// assigned back.
-				poo70[0] = poolshaftmaterials[poolshaft];
+				shaftmaterials[0] = poolshaftmaterials[poolshaft];
 				
-				poolshafts[lo].materials=poo70;
+				poolshafts[cueindex].materials=shaftmaterials;
 				
 				
 				
-				Material[] poo71 =poolmiddles[lo].materials;
-				poo71[0] = poolmiddlematerials[poolmiddle];
+				Material[] middlematerials =poolmiddles[cueindex].materials;
+				middlematerials[0] = poolmiddlematerials[poolmiddle];
 				
-				poolmiddles[lo].materials=poo71;
+				poolmiddles[cueindex].materials=middlematerials;
 				
 				poolshaft=rpoolshaft;
 				poolmiddle=rpoolmiddle;
 			
-			lo+=1;
+			cueindex+=1;
 		}
 		
 		

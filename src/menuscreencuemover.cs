@@ -69,21 +69,21 @@ public class menuscreencuemover : MonoBehaviour {
 	/// <summary>
 	/// The float argument only sets sway speed; calling this restarts the approach from frame 0.
 	/// </summary>
-	public void Readytoshoot(float damage) {
-		jitterspeed = damage;
+	public void Readytoshoot(float speed) {
+		jitterspeed = speed;
 		readytoshoot = 1;
 		counter = 0;
 		movespeed = 0.5f;
 	}
 
-	public void Slowitdown(float damage){
-		jitterspeed = damage;
+	public void Slowitdown(float speed){
+		jitterspeed = speed;
 
 	}
 	/// <summary>
 	/// The argument is ignored; the low movespeed of 0.0055 makes the exit slow.
 	/// </summary>
-	public void Takingshot(float damage){
+	public void Takingshot(float needless){
 		readytoshoot = 0;
 		counter = 0;
 		movespeed = 0.0055f;

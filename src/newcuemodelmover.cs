@@ -72,22 +72,22 @@ public class newcuemodelmover : MonoBehaviour {
 	
 	}
 
-	public void Readytoshoot(float damage){
+	public void Readytoshoot(float speed){
 
-		jitterspeed = damage;
+		jitterspeed = speed;
 		readytoshoot = 1;
 		counter = 0;
 		movespeed = 0.5f;
 		transform.localScale = initialscale;
 	}
-	public void Slowitdown(float damage){
-		jitterspeed = damage;
+	public void Slowitdown(float speed){
+		jitterspeed = speed;
 
 	}
 	/// <summary>
 	/// The argument is ignored; the counter resets so the pull back and vanish play out again.
 	/// </summary>
-	public void Takingshot(float damage){
+	public void Takingshot(float needless){
 		readytoshoot = 0;
 		counter = 0;
 		movespeed = 0.0055f;
