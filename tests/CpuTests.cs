@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 and 15: the computer player and the ranking match.
+// The computer player and the ranking match.
 public class CpuTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-12, 19 and 20: frame set-up, cue-ball placement, aiming, the shot, ball events, lifting
+// Frame set-up, cue-ball placement, aiming, the shot, ball events, lifting
 // the cue ball and changing the target, and the rack triangle.
 public class GameTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Jobs 3, 4, 5 and 7: the menu's options, table look, players and cues, and decor.
+// The menu's options, table look, players and cues, and decor.
 public class MenuTests
 {
     static void Click(menucreencamscript m, int button) => m.SendMessage("mainbuttonclick", button);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 13: checkshotresult's rules, grouped by game type.
+// The rules of checkshotresult, grouped by game type.
 public class RulesTests
 {
     // A frame between two players in stage 3, player 1 at the table, legal balls set up.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 2: the saved settings.
+// The saved settings.
 public class SettingsTests
 {
     [Fact]

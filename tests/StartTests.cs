@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 6: the splash hands over to the menu, and the menu's buttons slide panels in and
+// The splash hands over to the menu, and the menu's buttons slide panels in and
 // start the game.
 public class StartTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-11 on a touch screen (platform 0): arrows, drags, the spin ball and tilt.
+// On a touch screen (platform 0): arrows, drags, the spin ball and tilt.
 public class TouchTests
 {
     static void Drag(float x, float y, float dx, float dy)

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Jobs 16, 17, 18, 21 and 22: the pause menu, re-racking and new frames, cameras and view,
+// The pause menu, re-racking and new frames, cameras and view,
 // controller and remote input, and VR mode.
 public class ViewTests
 {
