@@ -1128,10 +1128,8 @@ public partial class maincameracontrol : MonoBehaviour
                 // under the same ±70 limit.
                 if(usingmfi == 1 || plat == 1)
                 {
-                    float spinX = default(float);
-                    float spinY = default(float);
-                    spinX = -arrowleft + arrowright;
-                    spinY = -arrowdown + arrowup;
+                    float spinX = -arrowleft + arrowright;
+                    float spinY = -arrowdown + arrowup;
                     if(spinX != 0 || spinY != 0)
                     {
                         hitpointholderrotatey -= spinX * 1.5f;
@@ -1531,8 +1529,6 @@ public partial class maincameracontrol : MonoBehaviour
                     // beyond the 25-slot arrays are ignored.
                     if(ballNumber > 0 && ballNumber < 25)
                     {
-                        var ghostX = default(float);
-                        var ghostZ = default(float);
                         // In game type 3, when the next ball need not be a red, aiming at a ball
                         // numbered above 15 nominates it as the chosen colour.
                         if(gametype == 3 && nextshotisred == 0 && ballNumber > 15 && chosencolour != ballNumber)
@@ -1544,8 +1540,8 @@ public partial class maincameracontrol : MonoBehaviour
                         // object ball, just past the point where the two balls touch. Example:
                         // object x of 10 and contact x of 9.9 put the ghost at 10 - 0.1 × 2.1 =
                         // 9.79.
-                        ghostX = allballs[ballNumber].transform.position.x - (allballs[ballNumber].transform.position.x - hit.point.x) * 2.1f;
-                        ghostZ = allballs[ballNumber].transform.position.z - (allballs[ballNumber].transform.position.z - hit.point.z) * 2.1f;
+                        var ghostX = allballs[ballNumber].transform.position.x - (allballs[ballNumber].transform.position.x - hit.point.x) * 2.1f;
+                        var ghostZ = allballs[ballNumber].transform.position.z - (allballs[ballNumber].transform.position.z - hit.point.z) * 2.1f;
                         // The ghost takes the cue ball's height, so the guide stays flat on the
                         // cloth.
                         clearball1.transform.position = new Vector3(ghostX, allballs[0].transform.position.y, ghostZ);
@@ -1591,14 +1587,10 @@ public partial class maincameracontrol : MonoBehaviour
                     if(hitLayer == 11 || hitLayer == 16)
                     {
                         clearball1.transform.position = allballs[0].transform.position + manualswiveller.transform.forward * hit.distance;
-                        float deltaX = clearball1.transform.position.x - allballs[0].transform.position.x;
-                        float cueBallY = allballs[0].transform.position.y;
-                        float clearBallZ = clearball1.transform.position.z;
-                        Vector3 cueBallPosition = allballs[0].transform.position;
                         // The y of this vector is the cue ball's height, not a difference. The
                         // reflection below removes y afterwards, so only the flat direction is
                         // kept.
-                        var approach = new Vector3(deltaX, cueBallY, clearBallZ - cueBallPosition.z);
+                        var approach = new Vector3(clearball1.transform.position.x - allballs[0].transform.position.x, allballs[0].transform.position.y, clearball1.transform.position.z - allballs[0].transform.position.z);
                         var reflected = Vector3.Reflect(approach, hit.normal);
                         reflected.y = 0;
                         var reflectedDirection = Vector3.Normalize(reflected);
